@@ -1,0 +1,17 @@
+using System.Threading.Tasks;
+
+namespace DALTEDOR.Sender.Domain
+{
+    public interface IFileSender
+    {
+        bool IsThereSomethingProcess();
+
+        Task ProcessNextFile();
+
+        event EventHandlerDelegateFileSender OnFileSentOk;
+
+        event EventHandlerDelegateFileSender OnFileNotSentOk;
+    }
+
+    public delegate void EventHandlerDelegateFileSender(ExtendedFileInfo ext);
+}

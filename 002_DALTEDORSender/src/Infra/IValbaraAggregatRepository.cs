@@ -1,0 +1,12 @@
+using DALTEDOR.Sender.Domain;
+
+namespace DALTEDOR.Sender.Infra
+{
+    /// <summary>
+    /// Loads the selectable aggregat values.
+    /// </summary>
+    public interface IValbaraAggregatRepository
+    {
+        ValbaraAggregat Load();
+    }
+}

@@ -1,0 +1,10 @@
+namespace DALTEDOR.Sender.Infra.Messaging
+{
+    /// <summary>
+    /// Contravariant, so a handler for a base type also accepts derived messages.
+    /// </summary>
+    public interface IDeviceMessageHandler<in TMessage> : IDeviceMessageHandler
+    {
+        void Handle(TMessage message);
+    }
+}
