@@ -1,5 +1,5 @@
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,7 @@ namespace DALTEDOR.Sender.Domain
   {
     public static bool IsOk(this SenderXCValidationResult e)
     {
-      return e == SenderXCValidationResult.OK || e == SenderXCValidationResult.OKArbetsgrupp;
+      return e == SenderXCValidationResult.ValideradOK || e == SenderXCValidationResult.UppdragsgivareMismatcharMenOK;
     }
   }
 

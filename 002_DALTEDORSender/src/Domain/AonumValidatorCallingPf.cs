@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 
 namespace DALTEDOR.Sender.Domain
 {
@@ -21,7 +21,7 @@ namespace DALTEDOR.Sender.Domain
         {
           SentAvtalsobjektnummer = avtalsobjektnummer.First(),
           SentGpx = gpxnr,
-          Status = Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums.SenderXCValidationResult.Error,
+          Status = Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums.SenderXCValidationResult.VonumError,
           ResultText = "",
           CorrectGpx = ""
         };

@@ -128,7 +128,7 @@ namespace DALTEDOR.Sender.Domain
                 var filpardata = filpardataListaAttAnvanda[i];
                 // Only pairs with a chosen standard are watched; empty or whitespace paths are
                 // skipped.
-                if (filpardata.ValdStandard == Enums.Standards.StanForKlassisk || filpardata.ValdStandard == Enums.Standards.StanForD2010)
+                if (filpardata.ValdStandard == Enums.Standards.StanForDClassic || filpardata.ValdStandard == Enums.Standards.StanForD2010)
                 {
                     for (int j = 0; j < filpardata.Sokvegar.Count; j++)
                     {
@@ -173,7 +173,7 @@ namespace DALTEDOR.Sender.Domain
                         {
                             // For "prdthp" the classic standard is not accepted and is reset to
                             // Ingen.
-                            if (bevakadFiltyp.StanfordFilpar.Namn == "prdthp" && bevakadFiltyp.ValdStandard == Enums.Standards.StanForKlassisk)
+                            if (bevakadFiltyp.StanfordFilpar.Namn == "prdthp" && bevakadFiltyp.ValdStandard == Enums.Standards.StanForDClassic)
                             {
                                 bevakadFiltyp.ValdStandard = Enums.Standards.Ingen;
                             }

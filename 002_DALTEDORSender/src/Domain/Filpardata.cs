@@ -22,7 +22,7 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         public string ValdExtension()
         {
-            if (this.ValdStandard == Enums.Standards.StanfordKlassisk)
+            if (this.ValdStandard == Enums.Standards.StanForDClassic)
                 return this.ExtensionStanfordClassic;
             return this.ValdStandard == Enums.Standards.StanForD2010 ? this.ExtensionStanford2010 : "";
         }

@@ -20,7 +20,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.Azure.Devices.Client;
-using ApplicationRunMode = DALTEDOR.Sender.Infra.ApplicationRunMode;
 
 namespace DALTEDOR.Sender.Domain
 {

@@ -52,7 +52,7 @@ namespace DALTEDOR.Sender.Domain
                             orr.ObjektId = false;
                     }
 
-                    orr.VonumOchGpxnr = Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums.SenderXCValidationResult.Ok;
+                    orr.VonumOchGpxnr = Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums.SenderXCValidationResult.ValideradOK;
                     if (Valideringsbeslutare.SkallVonumValideras(filtyp))
                     {
                         // Relies on the service returning exactly one row per odv, in order, which

@@ -49,7 +49,7 @@ namespace DALTEDOR.Sender.Domain
             {
                 fileText.Append(fields[i]);
             }
-            Utilities.SaveStringToFile(fi.FullName, fileText.ToString());
+            Infra.Utilities.SaveStringToFile(fi.FullName, fileText.ToString());
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace DALTEDOR.Sender.Domain
             fi = new System.IO.FileInfo(fullPath);
             Size = fi.Length;
 
-            FileContent = Utilities.LoadFileContentAsString(fullPath);
+            FileContent = Infra.Utilities.LoadFileContentAsString(fullPath);
             CreateListOfStanfordClassicFields();
             GetCertainVariables();
         }
@@ -479,7 +479,7 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         public List<StanfordClassicField> Variable2990Create()
         {
-            var osVersion = Environment.OSVersion.Version?.ToString() + " (" + Utilities.GetOperatingSystemText(Environment.OSVersion) + " )";
+            var osVersion = Environment.OSVersion.Version?.ToString() + " (" + Infra.Utilities.GetOperatingSystemText(Environment.OSVersion) + " )";
             
             var result = new List<StanfordClassicField>()
             {

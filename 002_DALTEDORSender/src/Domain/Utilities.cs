@@ -101,7 +101,7 @@ namespace DALTEDOR.Sender.Domain
         /// <summary>
         ///     Plockar bort filändelsen från ett filnamn
         /// </summary>
-        public static string GetFileExtensionFromFilename(string filename)
+        public static string GetFileExtensionFromFilename(this string filename)
         {
             if (filename == null)
             {
@@ -271,6 +271,18 @@ namespace DALTEDOR.Sender.Domain
             }
 
             return false;
+        }
+    
+
+        /// <summary>
+        /// The folder the user chooses; empty when the dialog is cancelled.
+        /// </summary>
+        public static string OpenFolderSelectionDialog()
+        {
+            using (var dialog = new System.Windows.Forms.FolderBrowserDialog())
+            {
+                return dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK ? dialog.SelectedPath : "";
+            }
         }
     }
 }

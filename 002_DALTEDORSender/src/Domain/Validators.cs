@@ -43,7 +43,7 @@ namespace DALTEDOR.Sender.Domain
             return false;
         }
 
-        public static bool ValidateObjektId(string value)
+        public static bool ValidateObjektId(this string value)
         {
             // At least six characters and a leading digit; the rest may be any characters.
             // "1abcde" passes, "abc123" fails.
@@ -57,7 +57,7 @@ namespace DALTEDOR.Sender.Domain
             return false;
         }
 
-        public static bool ValidateDelobjektId(string value)
+        public static bool ValidateDelobjektId(this string value)
         {
             string valueString = value;
             if (value == null)
@@ -85,7 +85,7 @@ namespace DALTEDOR.Sender.Domain
         /// Returns the user-facing message, or an empty string when the value is valid. The cases
         /// are checked in order so the most specific message wins.
         /// </summary>
-        public static string VonumValidationText(string vonum)
+        public static string VonumValidationText(this string vonum)
         {
             if (vonum == null)
             {

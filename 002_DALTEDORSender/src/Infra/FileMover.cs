@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using DALTEDOR.Sender.Domain;
 
 namespace DALTEDOR.Sender.Infra

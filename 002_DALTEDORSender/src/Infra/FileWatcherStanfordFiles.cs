@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Immutable;
 using System.Linq;
 
-using Sender.Contracts.FileSystem;
 using Polly;
 
 using DALTEDOR.Sender.Domain;

@@ -1,6 +1,6 @@
 using System;
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using System.IO;
 
 namespace DALTEDOR.Sender.Infra

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 
 namespace DALTEDOR.Sender.Infra
 {

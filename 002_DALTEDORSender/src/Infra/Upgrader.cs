@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Models;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using System.Linq;
 using DALTEDOR.Sender.Domain;
 using System.Diagnostics;

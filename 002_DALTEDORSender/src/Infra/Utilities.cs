@@ -4,12 +4,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using Sender.Contracts.FileSystem;
 
 using Polly;
 
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 
 namespace DALTEDOR.Sender.Infra
 {

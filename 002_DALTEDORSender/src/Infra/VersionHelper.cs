@@ -3,7 +3,7 @@ using System.Linq;
 using System.Reflection;
 
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 
 using System;
 

@@ -1,7 +1,7 @@
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Models;
 using Newtonsoft.Json;
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using System;
 using System.Collections.Generic;
 using System.IO;

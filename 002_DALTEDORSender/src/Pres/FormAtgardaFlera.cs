@@ -69,14 +69,14 @@ namespace DALTEDOR.Sender.Pres
                 // Only the first group-owner or auxiliary-permission row is shown, as red text
                 // above the grid.
                 var firstViol3 = 
-                    Validering.ResultRows.FirstOrDefault(x => x.Status == SenderXCValidationResult.Violation3GroupOwner || x.Status == SenderXCValidationResult.Violation3SpecialAuxiliaryPermission);
+                    Validering.ResultRows.FirstOrDefault(x => x.Status == SenderXCValidationResult.UppdragsgivareMismatchar || x.Status == SenderXCValidationResult.AvtalsobjektetsUppdragsgivareSaknasIPF);
                 if (firstViol3 != null)
                 {
                     viol3InfoText.Visible = true;
                     viol3InfoText.Text = firstViol3.ResultText;
                 }
                 // Chooses the header of the kolVonum column in FyllDataGridView.
-                IsViol2 = Validering.ResultRows.Any(x => x.Status == SenderXCValidationResult.Violation2);
+                IsViol2 = Validering.ResultRows.Any(x => x.Status == SenderXCValidationResult.VonumError);
             }
         }
 
@@ -241,10 +241,10 @@ namespace DALTEDOR.Sender.Pres
                     else if (Validering != null)
                     {
                         // Matched against the numbers in the stored result. If there is no match,
-                        // or the first match is a Violation1 or Violation2, the cell is marked.
+                        // or the first match is AktivtAvtalsobjektSaknas or VonumError, the cell is marked.
                         var firstMatch = Validering.ResultRows.FirstOrDefault(x => x.SentAvtalsobjektnummer == vonum);
                         
-                        if (firstMatch == null || firstMatch.Status == SenderXCValidationResult.Violation1 || firstMatch.Status == SenderXCValidationResult.Violation2)
+                        if (firstMatch == null || firstMatch.Status == SenderXCValidationResult.AktivtAvtalsobjektSaknas || firstMatch.Status == SenderXCValidationResult.VonumError)
                         {
                             dgvAtgardaFlera.Rows[i].Cells[kolVonum].Style.BackColor = System.Drawing.Color.Yellow;
                         }

@@ -1,5 +1,5 @@
 using DALTEDOR.Sender.Domain;
-using DALTEDOR.Sender.Domain.Enums;
+using static DALTEDOR.Sender.Domain.Enums;
 using DALTEDOR.Sender.Domain.Messaging;
 using DALTEDOR.Sender.Infra;
 using DALTEDOR.Sender.Infra.Messaging;

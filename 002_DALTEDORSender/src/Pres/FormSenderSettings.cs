@@ -372,8 +372,8 @@ public partial class FormSenderSettings : Form
             // forceParse
             Globals.senderInstellningar.ValdUppdragsgivare = (Uppdragsgivare)comboBoxUppdragsgivare.SelectedValue;
 
-            textBoxMaskinensIdHosUppdr.Text = Utilities.getMaskinIdForUppdragsgivare();
-            textBoxEpostHosUppdr.Text       = Utilities.getEpostForUppdragsgivare();
+            textBoxMaskinensIdHosUppdr.Text = Domain.Utilities.getMaskinIdForUppdragsgivare();
+            textBoxEpostHosUppdr.Text       = Domain.Utilities.getEpostForUppdragsgivare();
 
             Globals.senderInstellningar.ValdUppdragsgivare = tmpUppdr;
         }
@@ -385,8 +385,8 @@ public partial class FormSenderSettings : Form
                               Globals.valbaraUppdragsgivare?.Uppdragsgivarna);
         // This reads the values for the saved client, since the combo has just been reset to no
         // selection.
-        textBoxMaskinensIdHosUppdr.Text = Utilities.getMaskinIdForUppdragsgivare();
-        textBoxEpostHosUppdr.Text       = Utilities.getEpostForUppdragsgivare();
+        textBoxMaskinensIdHosUppdr.Text = Domain.Utilities.getMaskinIdForUppdragsgivare();
+        textBoxEpostHosUppdr.Text       = Domain.Utilities.getEpostForUppdragsgivare();
     }
 
     private void FillComboBoxAggregatA()

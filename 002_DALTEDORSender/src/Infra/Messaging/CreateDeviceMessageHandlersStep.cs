@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using DALTEDOR.Sender.Infra.Messaging.Pipelines;
 
 namespace DALTEDOR.Sender.Infra.Messaging
 {

@@ -600,7 +600,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
                             ContentType = "application/octet-stream; charset=utf-8", ContentEncoding = "gzip"
                         }
                     };
-                    if (standard == Domain.Enums.Standards.ISO_8859_1)
+                    if (standard == Domain.Enums.Standards.StanForDClassic)
                     {
                         using (var ms = new MemoryStream())
                         using (var sr = new StreamReader(filePath, Encoding.GetEncoding(Settings.Default.Encoding)))

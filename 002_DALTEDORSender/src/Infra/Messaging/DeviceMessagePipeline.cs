@@ -2,7 +2,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
 {
     public class DeviceMessagePipeline
     {
-        public DeviceMessagePipeline(IDeviceMessagePipelineStep[] steps)
+        public DeviceMessagePipeline(params IDeviceMessagePipelineStep[] steps)
         {
             Steps = steps;
         }

@@ -1,5 +1,9 @@
 namespace DALTEDOR.Sender.Infra.Messaging
 {
+    public interface IDeviceMessageHandler
+    {
+    }
+
     /// <summary>
     /// Contravariant, so a handler for a base type also accepts derived messages.
     /// </summary>

@@ -1,0 +1,49 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DALTEDOR.Sender.Infra;
+
+namespace DALTEDOR.Sender.Pres
+{
+    /// <summary>
+    /// Loggar › Systemhändelser: the content of SenderXC.log.
+    /// </summary>
+    public class FormSenderLogg : Form
+    {
+        public FormSenderLogg()
+        {
+            Text = "Sender XC - Systemhändelser";
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(800, 500);
+
+            var textBoxLogg = new TextBox
+            {
+                Name = "textBoxLogg",
+                Multiline = true,
+                ReadOnly = true,
+                ScrollBars = ScrollBars.Both,
+                WordWrap = false,
+                Dock = DockStyle.Fill,
+                Text = ReadLog()
+            };
+            Controls.Add(textBoxLogg);
+        }
+
+        /// <summary>
+        /// The log stays open for writing while the program runs, so it is read with shared access.
+        /// </summary>
+        private static string ReadLog()
+        {
+            var path = Path.Combine(Folders.Log, LoggerForSender.LogFileBaseName + ".log");
+            if (!File.Exists(path))
+            {
+                return "";
+            }
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            using (var reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+    }
+}
