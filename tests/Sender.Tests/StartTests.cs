@@ -1,0 +1,35 @@
+using System.IO;
+using System.Linq;
+using DALTEDOR.Sender.Domain;
+using DALTEDOR.Sender.Infra;
+using DALTEDOR.Sender.Pres;
+using Xunit;
+
+namespace Sender.Tests
+{
+    public class StartTests
+    {
+        public StartTests()
+        {
+            TestEnvironment.Start();
+        }
+
+        [Fact]
+        public void StartLoadsShippedSettingsAndCreatesTheMainWindow()
+        {
+            Assert.True(File.Exists(Path.Combine(Folders.Config, "SenderApplicationSettings.xml")));
+            Assert.StartsWith("http://127.0.0.1:", Globals.senderApplicationSettings.WebApiUrl);
+            Assert.Equal(new[] { "1001", "1002" }, Globals.valbaraUppdragsgivare.Uppdragsgivarna.Select(u => u.GPXnr));
+            Assert.Contains(Globals.filparOchSokvegarHandler.filpardataSkicka, f => f.ExtensionStanfordClassic == "pri" && f.ExtensionStanford2010 == "hpr");
+            Assert.Equal("övriga", Globals.filparOchSokvegarHandler.filpardataHamta.Last().Namn);
+            Assert.True(Globals.VisaGrundinstellningar);
+            Assert.True(Directory.Exists(Folders.FullFolder(Enums.Filstatus.SendReady)));
+
+            using (var form = new FormSender())
+            {
+                Assert.Equal(6, form.Controls.Find("tabControl1", true).OfType<System.Windows.Forms.TabControl>().Single().TabPages.Count);
+                Assert.NotNull(StatusManager.FilesSendReady.fileSystemWatcher);
+            }
+        }
+    }
+}
