@@ -15,7 +15,7 @@ using Newtonsoft.Json;
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums;
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Models;
 
-namespace Sender.WebApiStandIn
+namespace SenderWebApi
 {
     public class WebApiStandIn : IDisposable
     {
@@ -208,7 +208,7 @@ namespace Sender.WebApiStandIn
             if (config != null && config[0] != configVersion)
             {
                 var files = (config.ElementAtOrDefault(1) ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(f => f.Trim());
-                configUpdate = new DeviceConfigUpdate(config[0], files.ToDictionary(f => f.ToLowerInvariant(), f => downloads + Uri.EscapeDataString(f)), File.GetLastWriteTimeUtc(UpdateFile("config.txt")));
+                configUpdate = new DeviceConfigUpdate(config[0], files.ToDictionary(f => f, f => downloads + Uri.EscapeDataString(f)), File.GetLastWriteTimeUtc(UpdateFile("config.txt")));
             }
 
             return binary == null && configUpdate == null ? null : new DeviceUpdate(binary, configUpdate);

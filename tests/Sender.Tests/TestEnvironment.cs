@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Threading;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
+using Microsoft.Azure.Devices.Client;
+using SenderWebApi;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,14 +13,18 @@ namespace Sender.Tests
 {
     /// <summary>
     /// The program's start as Program.InitializeAndStart runs it: folders under a fresh
-    /// ALLUSERSPROFILE, settings loaded from the shipped files, logging to SenderXC.log.
+    /// ALLUSERSPROFILE, settings loaded from the shipped files, logging to SenderXC.log; beside it the
+    /// hub stand-in's folder and the web API stand-in on the address of the shipped settings.
     /// </summary>
     public static class TestEnvironment
     {
         private static readonly object Lock = new object();
         private static bool _started;
+        private static WebApiStandIn _webApi;
 
         public static string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "senderxc-tests-" + Guid.NewGuid().ToString("N"));
+        public static string WebApiData => Path.Combine(DataFolder, "webapi");
+        public static LocalHub Hub { get; private set; }
 
         public static void Start()
         {
@@ -28,12 +35,57 @@ namespace Sender.Tests
                     return;
                 }
                 Environment.SetEnvironmentVariable("ALLUSERSPROFILE", DataFolder);
+                Environment.SetEnvironmentVariable("SENDERXC_IOTHUB", Path.Combine(DataFolder, "iothub"));
+                Hub = LocalHub.FromSettings();
+                CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), WebApiData);
                 Folders.CustomerDataFolder = Path.Combine(DataFolder, "DALTEDORData");
                 Folders.Setup();
                 Globals.Initialize();
                 Globals.loggerForSender.LogFolder = Folders.Log;
                 Globals.loggerForSender.ConfigureLogger(Globals.traceLogger);
                 _started = true;
+            }
+        }
+
+        public static void StartWebApi()
+        {
+            Start();
+            if (_webApi == null)
+            {
+                _webApi = new WebApiStandIn(WebApiData);
+                _webApi.Start();
+            }
+        }
+
+        public static void StopWebApi()
+        {
+            _webApi?.Dispose();
+            _webApi = null;
+        }
+
+        /// <summary>Waits up to the timeout for the condition; returns whether it came true.</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 15000)
+        {
+            var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            while (DateTime.UtcNow < end)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(to, file.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target, true);
             }
         }
     }
