@@ -50,7 +50,7 @@ namespace Microsoft.Azure.Devices.Client
             return File.Exists(path) ? ReadJson(path) : null;
         }
 
-        internal (TwinCollection Desired, TwinCollection Reported) ReadTwin(string deviceId)
+        public (TwinCollection Desired, TwinCollection Reported) ReadTwin(string deviceId)
         {
             var twin = ReadTwinJson(deviceId);
             return (new TwinCollection((JObject)twin["desired"]), new TwinCollection((JObject)twin["reported"]));

@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
-using DALTEDOR.Sender.Pres;
 using Xunit;
 
 namespace Sender.Tests
@@ -25,11 +24,9 @@ namespace Sender.Tests
             Assert.True(Globals.VisaGrundinstellningar);
             Assert.True(Directory.Exists(Folders.FullFolder(Enums.Filstatus.SendReady)));
 
-            using (var form = new FormSender())
-            {
-                Assert.Equal(6, form.Controls.Find("tabControl1", true).OfType<System.Windows.Forms.TabControl>().Single().TabPages.Count);
-                Assert.NotNull(StatusManager.FilesSendReady.fileSystemWatcher);
-            }
+            var form = TestEnvironment.MainWindow;
+            Assert.Equal(6, form.Controls.Find("tabControl1", true).OfType<System.Windows.Forms.TabControl>().Single().TabPages.Count);
+            Assert.NotNull(StatusManager.FilesSendReady.fileSystemWatcher);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
+using DALTEDOR.Sender.Pres;
 using Microsoft.Azure.Devices.Client;
 using SenderWebApi;
 using Xunit;
@@ -26,6 +27,9 @@ namespace Sender.Tests
         public static string WebApiData => Path.Combine(DataFolder, "webapi");
         public static LocalHub Hub { get; private set; }
 
+        /// <summary>The main window; creating it sets up the StatusManager as the program does.</summary>
+        public static FormSender MainWindow { get; private set; }
+
         public static void Start()
         {
             lock (Lock)
@@ -43,6 +47,8 @@ namespace Sender.Tests
                 Globals.Initialize();
                 Globals.loggerForSender.LogFolder = Folders.Log;
                 Globals.loggerForSender.ConfigureLogger(Globals.traceLogger);
+                MainWindow = new FormSender();
+                _ = MainWindow.Handle;
                 _started = true;
             }
         }
@@ -61,6 +67,15 @@ namespace Sender.Tests
         {
             _webApi?.Dispose();
             _webApi = null;
+        }
+
+        public static string Log()
+        {
+            using (var stream = new FileStream(Path.Combine(Folders.Log, "SenderXC.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         /// <summary>Waits up to the timeout for the condition; returns whether it came true.</summary>

@@ -38,7 +38,11 @@ namespace DALTEDOR.Sender.Domain.Messaging
             {
                 // The Callback runs only if both the reset and the Dispose succeed.
                 Globals.iotHubConnectionStringRepository.Reset();
+                // The wrapper disposes the token source it was given, so it is cancelled first and
+                // the client dropped: a later connection then starts with a new source.
+                Globals.IoTCancellationTokenSource.Cancel();
                 Globals.deviceClient?.Dispose();
+                Globals.deviceClient = null;
                 
                 Globals.traceLogger.Info("IoT connection is reset");
                 Callback?.Invoke();

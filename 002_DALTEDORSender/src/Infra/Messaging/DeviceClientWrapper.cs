@@ -698,7 +698,6 @@ namespace DALTEDOR.Sender.Infra.Messaging
             }
 
             _deviceClient?.Dispose();
-            InitSemaphore.Dispose();
             // The wrapper owns the token source passed to its constructor and disposes it.
             _appCancellation.Dispose();
         }

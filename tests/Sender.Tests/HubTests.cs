@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using DALTEDOR.Sender.Domain;
+using DALTEDOR.Sender.Domain.Messaging;
+using DALTEDOR.Sender.Infra;
+using DALTEDOR.Sender.Infra.Messaging;
+using Microsoft.Azure.Devices.Client;
+using Microsoft.WindowsAzure.Storage;
+using Microsoft.WindowsAzure.Storage.Blob;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Sender.Contracts.Commands;
+using Xunit;
+
+namespace Sender.Tests
+{
+    /// <summary>
+    /// The hub's jobs through DeviceClientWrapper and the program's handlers, wired as
+    /// FormSender.InitializeIoTConnectivity wires them, against the hub stand-in and the storage emulator.
+    /// </summary>
+    public class HubTests : IDisposable
+    {
+        private readonly List<string> _calls = new List<string>();
+        private readonly string _deviceId = "maskin-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public HubTests()
+        {
+            TestEnvironment.Start();
+        }
+
+        public void Dispose()
+        {
+            if (Globals.deviceClient != null)
+            {
+                Globals.IoTCancellationTokenSource.Cancel();
+                Globals.deviceClient.DisposeAsync().AsTask().Wait();
+                Globals.deviceClient = null;
+            }
+            Globals.iotHubConnectionStringRepository.Reset();
+        }
+
+        private string Register(string key = "a2V5LWZvci10ZXN0")
+        {
+            TestEnvironment.Hub.RegisterDevice(_deviceId, key);
+            return $"HostName=localhub;DeviceId={_deviceId};SharedAccessKey={key}";
+        }
+
+        /// <summary>
+        /// The steps of FormSender.InitializeIoTConnectivity, with the form's callbacks recorded.
+        /// </summary>
+        private ConnectionStatusChangeReason? Connect(string connectionString)
+        {
+            ConnectionStatusChangeReason? unrecoverable = null;
+            if (Globals.deviceClient != null)
+            {
+                Globals.IoTCancellationTokenSource.Cancel();
+                Globals.deviceClient.DisposeAsync().AsTask().Wait();
+            }
+            if (Globals.IoTCancellationTokenSource.IsCancellationRequested)
+            {
+                Globals.IoTCancellationTokenSource.Dispose();
+                Globals.IoTCancellationTokenSource = new CancellationTokenSource();
+            }
+            var activator = new DefaultDeviceMessageHandlerActivator()
+                .Handle(new SetDevicePropertiesCommandHandler(null))
+                .Handle(new DistributeEnvelopeTransmissionHandler(() => _calls.Add("distributed")))
+                .Handle(new SetFileFailedCommandHandler(path => _calls.Add("failed " + path)))
+                .Handle(new SetFileFeedbackCommandHandler(() => _calls.Add("feedback")))
+                .Handle(new SendLogsToSelneraCommandHandler())
+                .Handle(new SendOriginalFileToSelneraCommandHandler())
+                .Handle(new ResetIoTConnectionCommandHandler(() => _calls.Add("reset")));
+            var pipeline = new DeviceMessagePipeline(
+                new DeserializeDeviceMessageStep(new JsonDeviceMessageSerializer()),
+                new CreateDeviceMessageHandlersStep(activator),
+                new DispatchDeviceMessageStep());
+            Globals.deviceClient = new DeviceClientWrapper(connectionString, pipeline, TransportType.Mqtt_Tcp_Only, Globals.traceLogger, Globals.IoTCancellationTokenSource);
+            Globals.deviceClient.OnConnectionUnrecoverable += reason =>
+            {
+                Globals.IoTCancellationTokenSource.Cancel();
+                unrecoverable = reason;
+            };
+            Globals.deviceClient.InitializeAndSetupClientAsync(Globals.IoTCancellationTokenSource.Token).Wait();
+            return unrecoverable;
+        }
+
+        private string Send(object command, string type = null)
+        {
+            var messageId = Guid.NewGuid().ToString();
+            var properties = new JObject
+            {
+                ["rbs2-content-type"] = "application/json;charset=utf-8",
+                ["rbs2-msg-type"] = type ?? $"{command.GetType().FullName}, Sender.Contracts"
+            };
+            TestEnvironment.Hub.SendToDevice(_deviceId, messageId, properties, command as string ?? JsonConvert.SerializeObject(command));
+            return messageId;
+        }
+
+        private bool InboxEmpty() => !Directory.EnumerateFiles(Path.Combine(TestEnvironment.Hub.Folder, "devices", _deviceId, "inbox"), "*.json").Any();
+
+        private static CloudBlobContainer Container(string name) =>
+            CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference(name);
+
+        private List<CloudBlockBlob> UploadedBlobs()
+        {
+            var container = Container(LocalHub.UploadContainer);
+            container.CreateIfNotExists();
+            return container.ListBlobs(_deviceId + "/", true).OfType<CloudBlockBlob>().ToList();
+        }
+
+        private static string Gunzip(CloudBlockBlob blob)
+        {
+            using (var stream = new MemoryStream())
+            {
+                blob.DownloadToStream(stream);
+                stream.Position = 0;
+                using (var reader = new StreamReader(new GZipStream(stream, CompressionMode.Decompress)))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        [Fact]
+        public void ConnectsAndExchangesTheTwinAndAWrongKeyIsBadCredential()
+        {
+            var connectionString = Register();
+            Assert.Null(Connect(connectionString));
+            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
+            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected &&
+                TestEnvironment.Hub.ReadTwin(_deviceId).Reported.Contains("SenderBinaryVersion")));
+            Assert.Equal(VersionHelper.GetSenderBinaryVersion(), (string)TestEnvironment.Hub.ReadTwin(_deviceId).Reported["SenderBinaryVersion"]);
+
+            var version = Globals.deviceSettings.LocalTwinDesiredPropertyVersion + 5;
+            TestEnvironment.Hub.UpdateTwin(_deviceId, twin =>
+            {
+                twin["desired"]["LogLevel"] = "Verbose";
+                twin["desired"]["$version"] = version;
+            });
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadTwin(_deviceId).Reported["LogLevel"] as string == "Verbose"));
+            Assert.Equal(version, Globals.deviceSettingsRepository.Load().LocalTwinDesiredPropertyVersion);
+
+            Assert.Equal(ConnectionStatusChangeReason.Bad_Credential, Connect(connectionString.Replace("a2V5LWZvci10ZXN0", "ZmVs")));
+            Assert.False(Globals.deviceClient.IsDeviceConnected);
+        }
+
+        [Fact]
+        public void DistributedFilesAreStoredListedAndAcknowledged()
+        {
+            var pinFolder = Path.Combine(TestEnvironment.DataFolder, "pin-filer");
+            Directory.CreateDirectory(pinFolder);
+            Globals.filparOchSokvegarHandler.filparensSokvegarHamta.RemoveAll(s => s.FilparetsNamn == "pin");
+            Globals.filparOchSokvegarHandler.filparensSokvegarHamta.Insert(0, new FilparetsSokvegar { FilparetsNamn = "pin", ValdStandard = Enums.Standards.StanForD2010, Sokvegar = new List<string> { pinFolder, "" } });
+            var container = Container("transmissions");
+            container.CreateIfNotExists();
+            Resource Upload(string name, string text)
+            {
+                var blob = container.GetBlockBlobReference(Guid.NewGuid() + "/" + name);
+                blob.UploadText(text);
+                var sas = blob.GetSharedAccessSignature(new SharedAccessBlobPolicy { Permissions = SharedAccessBlobPermissions.Read, SharedAccessExpiryTime = DateTimeOffset.UtcNow.AddHours(1) });
+                return new Resource(blob.Uri + sas, ResourceType.Pin) { Name = name };
+            }
+            Connect(Register());
+
+            var messageId = Send(new DistributeEnvelopeTransmissionCommand(new List<Resource> { Upload("tall.pin", "pin-innehåll"), Upload("gran.apt", "apt-innehåll") }));
+
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadEvents(_deviceId).Any(e => (string)e["correlationId"] == messageId)));
+            Assert.Equal("pin-innehåll", File.ReadAllText(Path.Combine(pinFolder, "tall.pin")));
+            Assert.Equal("apt-innehåll", File.ReadAllText(Path.Combine(Folders.Download, "gran.apt")));
+            Assert.Equal(2, _calls.Count(c => c == "distributed"));
+            var names = Enumerable.Range(0, StatusManager.FilesReceiveCompleted.Count).Select(i => StatusManager.FilesReceiveCompleted.ItemAt(i).Filename).ToList();
+            Assert.Contains("tall.pin", names);
+            Assert.Contains("gran.apt", names);
+            var feedback = TestEnvironment.Hub.ReadEvents(_deviceId).Single(e => (string)e["correlationId"] == messageId);
+            Assert.Equal("TransmissionFeedback", (string)feedback["properties"]["messageType"]);
+            Assert.Contains(messageId, (string)feedback["body"]);
+        }
+
+        [Fact]
+        public void FailedFileMovesToInvalidWithAnErrorMessage()
+        {
+            File.WriteAllText(Path.Combine(Folders.OriginalFiles, "avverkning.pri"), "1 1\n");
+            Connect(Register());
+
+            Send(new SetFileFailedCommand("20261214-avverkning.pri", "Filen saknar avtalsobjekt.", "Felaktig fil"));
+
+            Assert.True(TestEnvironment.WaitFor(() => _calls.Any(c => c.StartsWith("failed "))));
+            Assert.True(File.Exists(Path.Combine(Folders.InvalidFiles, "avverkning.pri")));
+            Assert.False(File.Exists(Path.Combine(Folders.OriginalFiles, "avverkning.pri")));
+            var errorFile = _calls.Single(c => c.StartsWith("failed ")).Substring("failed ".Length);
+            var content = new ErrorFileContentRepository().LoadByFullPath(errorFile);
+            Assert.Contains("Felaktig fil", content.ToString());
+            Assert.Contains("Filen saknar avtalsobjekt.", content.ToString());
+        }
+
+        [Fact]
+        public void FeedbackIsSavedUnreadAndACodeBelowOneIsRefused()
+        {
+            Connect(Register());
+            var before = Globals.fileFeedbackRepository.Load().Count;
+
+            Send(new SetFileFeedbackCommand("stock.hpr", new List<FileFeedback> { new FileFeedback("Volym avviker", "Kontroll", 0) }));
+            Send(new SetFileFeedbackCommand("stock.hpr", new List<FileFeedback> { new FileFeedback("Klar", "Mottagen", 1), new FileFeedback("Kontrollerad", "Mottagen", 2) }));
+
+            Assert.True(TestEnvironment.WaitFor(() => InboxEmpty() && _calls.Contains("feedback")));
+            var saved = Globals.fileFeedbackRepository.Load();
+            Assert.Equal(before + 2, saved.Count);
+            Assert.DoesNotContain(saved, f => f.Message == "Volym avviker");
+            Assert.True(Globals.fileFeedbackRepository.Unopened() >= 2);
+            var read = Globals.fileFeedbackRepository.MarkAsRead(saved.First(f => f.Message == "Klar").Id.ToString());
+            Assert.True(read.Opened);
+            Globals.fileFeedbackRepository.Delete(saved.Where(f => f.FileName == "stock.hpr").Select(f => f.Id.ToString()).ToArray());
+            Assert.Equal(before, Globals.fileFeedbackRepository.Load().Count);
+        }
+
+        [Fact]
+        public void LogAndOriginalFileAreUploadedGzipped()
+        {
+            Globals.traceLogger.Info("Loggrad för uppladdningstest");
+            Globals.traceLogger.Flush();
+            File.WriteAllText(Path.Combine(Folders.OriginalFiles, "original.hpr"), "<Original/>");
+            Connect(Register());
+
+            Send(new SendLogsToSelneraCommand());
+            Send(new SendOriginalFileToSelneraCommand { Filename = "original.hpr.gz" });
+
+            Assert.True(TestEnvironment.WaitFor(() => UploadedBlobs().Count == 2, 30000));
+            Assert.Contains("Loggrad för uppladdningstest", Gunzip(UploadedBlobs().Single(b => b.Name.EndsWith(".log.gz"))));
+            Assert.Equal("<Original/>", Gunzip(UploadedBlobs().Single(b => b.Name.EndsWith("original.hpr.org.gz"))));
+        }
+
+        [Fact]
+        public void ResetClearsTheConnectionAndANewConnectionStringConnectsAgain()
+        {
+            var connectionString = Register();
+            Globals.iotHubConnectionStringRepository.Set(connectionString);
+            Globals.senderInstellningar.Anvendarnamn = "skogsmaskin1";
+            Globals.senderInstellningar.Losenord = "4711";
+            Connect(connectionString);
+            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
+
+            Send(new ResetIoTConnectionCommand());
+
+            Assert.True(TestEnvironment.WaitFor(() => _calls.Contains("reset")));
+            Assert.Null(Globals.deviceClient);
+            Assert.Equal("", Globals.iotHubConnectionStringRepository.LoadAndDecrypt());
+            Assert.False(Globals.iotHubConnectionStringRepository.IsValid());
+            Assert.Null(Globals.senderInstellningarRepository.Load().Anvendarnamn);
+
+            Assert.True(Globals.iotHubConnectionStringRepository.Set(connectionString));
+            Connect(connectionString);
+            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
+        }
+
+        [Fact]
+        public void UnknownOrBrokenCommandsAreSkippedAndTheNextIsHandled()
+        {
+            Connect(Register());
+
+            var unknown = Send("{}", "Sender.Contracts.Commands.OkandCommand, Sender.Contracts");
+            var broken = Send("{ inte json", $"{typeof(SetDevicePropertiesCommand).FullName}, Sender.Contracts");
+            var properties = Send(new SetDevicePropertiesCommand(_deviceId, 3));
+
+            Assert.True(TestEnvironment.WaitFor(() => InboxEmpty() && TestEnvironment.Log().Contains("Completed message '" + properties + "'")));
+            Assert.DoesNotContain("Completed message '" + unknown + "'", TestEnvironment.Log());
+            Assert.DoesNotContain("Completed message '" + broken + "'", TestEnvironment.Log());
+            Assert.True(Globals.deviceClient.IsDeviceConnected);
+        }
+    }
+}
