@@ -237,7 +237,7 @@ namespace Sender.Tests
         {
             var connectionString = Register();
             Globals.iotHubConnectionStringRepository.Set(connectionString);
-            Globals.senderInstellningar.Anvendarnamn = "skogsmaskin1";
+            Globals.senderInstellningar.Anvendarnamn = "sdcgpx123456";
             Globals.senderInstellningar.Losenord = "4711";
             Connect(connectionString);
             Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));

@@ -29,19 +29,19 @@ namespace Sender.Tests
             try
             {
                 Globals.iotHubConnectionStringRepository.Reset();
-                Assert.False(IotHelper.TrySetConnectionStringByPinCode("skogsmaskin1", "0000"));
-                Assert.False(IotHelper.TrySetConnectionStringBySftpCredentials("skogsmaskin1", "fel-losen"));
+                Assert.False(IotHelper.TrySetConnectionStringByPinCode("sdcgpx123456", "0000"));
+                Assert.False(IotHelper.TrySetConnectionStringBySftpCredentials("sdcgpx123456", "fel-losen"));
                 Assert.Equal("", File.ReadAllText(StoredConnectionStringFile));
 
-                Assert.True(IotHelper.TrySetConnectionStringByPinCode("skogsmaskin1", "4711"));
-                var deviceId = "skogsmaskin1-" + IotHelper.GetMachineName();
+                Assert.True(IotHelper.TrySetConnectionStringByPinCode("sdcgpx123456", "4711"));
+                var deviceId = "sdcgpx123456-" + IotHelper.GetMachineName();
                 Assert.Equal(deviceId, IotHelper.GetDeviceId());
                 Assert.DoesNotContain("SharedAccessKey", File.ReadAllText(StoredConnectionStringFile));
                 Assert.Equal(TestEnvironment.Hub.ReadDevice(deviceId).Value<string>("key"),
                              Globals.iotHubConnectionStringRepository.LoadAndDecrypt().Split(';').Last().Substring("SharedAccessKey=".Length));
 
                 Globals.iotHubConnectionStringRepository.Reset();
-                Assert.True(IotHelper.TrySetConnectionStringBySftpCredentials("skogsmaskin1", "hemligt-losen"));
+                Assert.True(IotHelper.TrySetConnectionStringBySftpCredentials("sdcgpx123456", "hemligt-losen"));
                 Assert.Equal(deviceId, IotHelper.GetDeviceId());
             }
             finally
@@ -111,7 +111,7 @@ namespace Sender.Tests
                 Globals.intervalSettings.WebApiTimeout = 500;
                 var helper = new WebserviceHelperPF("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/", "x", "y");
                 Assert.Equal(Enums.WebbserviceReturnStatus.IngetSvar, helper.ValidateAvtalsobjektnummerOchUppdragsgivare(new List<string> { "12345678" }, "1001").WebServiceReturnStatus);
-                Assert.Equal("IngetSvar", helper.GetIotConnectionString("skogsmaskin1", "m", "4711"));
+                Assert.Equal("IngetSvar", helper.GetIotConnectionString("sdcgpx123456", "m", "4711"));
             }
             finally
             {
