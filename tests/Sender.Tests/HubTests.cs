@@ -49,43 +49,7 @@ namespace Sender.Tests
             return $"HostName=localhub;DeviceId={_deviceId};SharedAccessKey={key}";
         }
 
-        /// <summary>
-        /// The steps of FormSender.InitializeIoTConnectivity, with the form's callbacks recorded.
-        /// </summary>
-        private ConnectionStatusChangeReason? Connect(string connectionString)
-        {
-            ConnectionStatusChangeReason? unrecoverable = null;
-            if (Globals.deviceClient != null)
-            {
-                Globals.IoTCancellationTokenSource.Cancel();
-                Globals.deviceClient.DisposeAsync().AsTask().Wait();
-            }
-            if (Globals.IoTCancellationTokenSource.IsCancellationRequested)
-            {
-                Globals.IoTCancellationTokenSource.Dispose();
-                Globals.IoTCancellationTokenSource = new CancellationTokenSource();
-            }
-            var activator = new DefaultDeviceMessageHandlerActivator()
-                .Handle(new SetDevicePropertiesCommandHandler(null))
-                .Handle(new DistributeEnvelopeTransmissionHandler(() => _calls.Add("distributed")))
-                .Handle(new SetFileFailedCommandHandler(path => _calls.Add("failed " + path)))
-                .Handle(new SetFileFeedbackCommandHandler(() => _calls.Add("feedback")))
-                .Handle(new SendLogsToSelneraCommandHandler())
-                .Handle(new SendOriginalFileToSelneraCommandHandler())
-                .Handle(new ResetIoTConnectionCommandHandler(() => _calls.Add("reset")));
-            var pipeline = new DeviceMessagePipeline(
-                new DeserializeDeviceMessageStep(new JsonDeviceMessageSerializer()),
-                new CreateDeviceMessageHandlersStep(activator),
-                new DispatchDeviceMessageStep());
-            Globals.deviceClient = new DeviceClientWrapper(connectionString, pipeline, TransportType.Mqtt_Tcp_Only, Globals.traceLogger, Globals.IoTCancellationTokenSource);
-            Globals.deviceClient.OnConnectionUnrecoverable += reason =>
-            {
-                Globals.IoTCancellationTokenSource.Cancel();
-                unrecoverable = reason;
-            };
-            Globals.deviceClient.InitializeAndSetupClientAsync(Globals.IoTCancellationTokenSource.Token).Wait();
-            return unrecoverable;
-        }
+        private ConnectionStatusChangeReason? Connect(string connectionString) => HubConnection.Connect(connectionString, _calls);
 
         private string Send(object command, string type = null)
         {

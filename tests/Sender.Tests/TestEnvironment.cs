@@ -47,8 +47,12 @@ namespace Sender.Tests
                 Globals.Initialize();
                 Globals.loggerForSender.LogFolder = Folders.Log;
                 Globals.loggerForSender.ConfigureLogger(Globals.traceLogger);
+                // The form installs its synchronization context on this thread; the tests' blocking
+                // waits must not post back to a thread that runs no message loop.
+                var context = SynchronizationContext.Current;
                 MainWindow = new FormSender();
                 _ = MainWindow.Handle;
+                SynchronizationContext.SetSynchronizationContext(context);
                 _started = true;
             }
         }

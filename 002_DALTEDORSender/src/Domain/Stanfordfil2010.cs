@@ -89,7 +89,10 @@ namespace DALTEDOR.Sender.Domain
                 this.xmldocument.XmlResolver = null;
                 // Waits so the file is not read while another process still holds it locked.
                 Infra.Utilities.WaitForFileToBeUnlocked(this.fi);
-                this.xmldocument.Load(this.fi.FullName);
+                // Read through a stream: a path string is taken as a URI, which turns the backslashes
+                // that folder names hold on other platforms into separators.
+                using (var stream = File.OpenRead(this.fi.FullName))
+                    this.xmldocument.Load(stream);
                 this.xpathnavigator = this.xmldocument.CreateNavigator();
                 this.SetKanValideras();
             }
