@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Domain.Messaging;
@@ -68,25 +69,9 @@ namespace Sender.Tests
         private static CloudBlobContainer Container(string name) =>
             CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference(name);
 
-        private List<CloudBlockBlob> UploadedBlobs()
-        {
-            var container = Container(LocalHub.UploadContainer);
-            container.CreateIfNotExists();
-            return container.ListBlobs(_deviceId + "/", true).OfType<CloudBlockBlob>().ToList();
-        }
+        private List<CloudBlockBlob> UploadedBlobs() => TestEnvironment.UploadedBlobs(_deviceId);
 
-        private static string Gunzip(CloudBlockBlob blob)
-        {
-            using (var stream = new MemoryStream())
-            {
-                blob.DownloadToStream(stream);
-                stream.Position = 0;
-                using (var reader = new StreamReader(new GZipStream(stream, CompressionMode.Decompress)))
-                {
-                    return reader.ReadToEnd();
-                }
-            }
-        }
+        private static string Gunzip(CloudBlockBlob blob) => TestEnvironment.Gunzip(blob, Encoding.UTF8);
 
         [Fact]
         public void ConnectsAndExchangesTheTwinAndAWrongKeyIsBadCredential()

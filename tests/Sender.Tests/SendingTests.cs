@@ -57,25 +57,9 @@ namespace Sender.Tests
 
         private static string Example(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "examples", name);
 
-        private List<CloudBlockBlob> Uploaded()
-        {
-            var container = CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference(LocalHub.UploadContainer);
-            container.CreateIfNotExists();
-            return container.ListBlobs(_deviceId + "/", true).OfType<CloudBlockBlob>().ToList();
-        }
+        private List<CloudBlockBlob> Uploaded() => TestEnvironment.UploadedBlobs(_deviceId);
 
-        private static string Gunzip(CloudBlockBlob blob)
-        {
-            using (var stream = new MemoryStream())
-            {
-                blob.DownloadToStream(stream);
-                stream.Position = 0;
-                using (var reader = new StreamReader(new GZipStream(stream, CompressionMode.Decompress), System.Text.Encoding.GetEncoding("ISO-8859-1")))
-                {
-                    return reader.ReadToEnd();
-                }
-            }
-        }
+        private static string Gunzip(CloudBlockBlob blob) => TestEnvironment.Gunzip(blob, System.Text.Encoding.GetEncoding("ISO-8859-1"));
 
         [Fact]
         public void WatchedFilesAreCheckedCompletedValidatedAndUploaded()

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
 using System.Threading;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
 using DALTEDOR.Sender.Pres;
 using Microsoft.Azure.Devices.Client;
+using Microsoft.WindowsAzure.Storage;
+using Microsoft.WindowsAzure.Storage.Blob;
 using SenderWebApi;
 using Xunit;
 
@@ -71,6 +77,27 @@ namespace Sender.Tests
         {
             _webApi?.Dispose();
             _webApi = null;
+        }
+
+        /// <summary>The blobs uploaded for a device, in the hub's upload container of the emulator.</summary>
+        public static List<CloudBlockBlob> UploadedBlobs(string deviceId)
+        {
+            var container = CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference(LocalHub.UploadContainer);
+            container.CreateIfNotExists();
+            return container.ListBlobs(deviceId + "/", true).OfType<CloudBlockBlob>().ToList();
+        }
+
+        public static string Gunzip(CloudBlockBlob blob, Encoding encoding)
+        {
+            using (var stream = new MemoryStream())
+            {
+                blob.DownloadToStream(stream);
+                stream.Position = 0;
+                using (var reader = new StreamReader(new GZipStream(stream, CompressionMode.Decompress), encoding))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
         }
 
         public static string Log()
