@@ -61,6 +61,16 @@ namespace Sender.Tests
 
         private static string Gunzip(CloudBlockBlob blob) => TestEnvironment.Gunzip(blob, System.Text.Encoding.GetEncoding("ISO-8859-1"));
 
+        /// <summary>A file arriving in the "Skicka till DALTEDOR" folder, then sent as Skicka sends the checked files.</summary>
+        private static void SendThroughTheWatchedFolder(string name, string content)
+        {
+            Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
+            File.WriteAllText(Path.Combine(Folders.SendToDaltedor, name), content, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), name);
+            Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
+            FileMover.MoveSelectedFilesFromSendReadyAndSendCancelled(new List<ExtendedFileInfo> { new ExtendedFileInfo(ready) { Status = Enums.Filstatus.SendReady } });
+        }
+
         [Fact]
         public void WatchedFilesAreCheckedCompletedValidatedAndUploaded()
         {
@@ -74,13 +84,14 @@ namespace Sender.Tests
             File.Copy(Example("exempel.pri"), Path.Combine(_watched, "exempel.pri"));
             File.Copy(Example("exempel.hpr"), Path.Combine(Folders.SendToDaltedor, "exempel.hpr"));
 
-            Assert.True(TestEnvironment.WaitFor(() => Directory.GetFiles(Folders.FullFolder(Enums.Filstatus.SendReady)).Length == 2));
+            var ready = Folders.FullFolder(Enums.Filstatus.SendReady);
+            Assert.True(TestEnvironment.WaitFor(() => File.Exists(Path.Combine(ready, "exempel.pri")) && File.Exists(Path.Combine(ready, "exempel.hpr"))));
             Assert.True(File.Exists(Path.Combine(Folders.OriginalFiles, "exempel.pri")));
             Assert.True(File.Exists(Path.Combine(Folders.OriginalFiles, "exempel.hpr")));
             Assert.False(File.Exists(Path.Combine(_watched, "exempel.pri")));
 
             StatusManager.FilesSendReady.Load();
-            FileMover.MoveSelectedFilesFromSendReadyAndSendCancelled(StatusManager.FilesSendReady.Files);
+            FileMover.MoveSelectedFilesFromSendReadyAndSendCancelled(StatusManager.FilesSendReady.Files.Where(f => f.Name.StartsWith("exempel")).ToList());
 
             Assert.True(TestEnvironment.WaitFor(() => Uploaded().Count == before.Count + 2, 60000));
             var sent = Uploaded().Where(b => !before.Contains(b.Name)).ToList();
@@ -94,6 +105,127 @@ namespace Sender.Tests
             var history = new SimpleFileInfoListRepository().Load(Enums.Filstatus.SendCompleted).listOfSimpleFileInfo.Select(f => f.Filename).ToList();
             Assert.Contains(history, name => name.EndsWith("exempel.pri.gz"));
             Assert.Contains(history, name => name.EndsWith("exempel.hpr.gz"));
+        }
+
+        /// <summary>
+        /// Åtgärda as AtgardaDialogue runs it, with the real FormAtgardaFlera: the unknown number's
+        /// cell is yellow, a corrected number is accepted with OK.
+        /// </summary>
+        private class CorrectingDialogue : DALTEDOR.Sender.Pres.IAtgardaDialogue
+        {
+            public System.Drawing.Color VonumCellColor;
+
+            private const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+            private static object Control(object form, string name) => form.GetType().GetField(name, Private).GetValue(form);
+
+            /// <summary>The form's own event handler, as its Load event or the OK button's click runs it.</summary>
+            private static void Invoke(object form, string handler) => form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { form, EventArgs.Empty });
+
+            public DALTEDOR.Sender.Pres.AtgardaDialogueResult GetNewValuesFromUserInput(List<ObjectDefinitionValues> values, string fullPath)
+            {
+                using (var form = new DALTEDOR.Sender.Pres.FormAtgardaFlera(fullPath, values))
+                {
+                    Invoke(form, "FormAtgarda2_Load");
+                    var grid = (System.Windows.Forms.DataGridView)Control(form, "dgvAtgardaFlera");
+                    VonumCellColor = grid.Rows[0].Cells[4].Style.BackColor;
+                    grid.Rows[0].Cells[4].Value = "12345678";
+                    Invoke(form, "buttonOK_Click");
+                    return new DALTEDOR.Sender.Pres.AtgardaDialogueResult { changeMade = form.DialogResult == System.Windows.Forms.DialogResult.OK, objectDefinitionValues = form.newValues };
+                }
+            }
+        }
+
+        [Fact]
+        public void UnknownContractNumberGoesToAtgardaAndTheCorrectedFileIsSent()
+        {
+            var before = Uploaded().Select(b => b.Name).ToList();
+            SendThroughTheWatchedFolder("okant.pri", File.ReadAllText(Example("exempel.pri")).Replace("12345678", "99999999"));
+
+            var invalid = Path.Combine(Folders.FullFolder(Enums.Filstatus.Invalid), "okant.pri");
+            Assert.True(TestEnvironment.WaitFor(() => Directory.GetFiles(Folders.FullFolder(Enums.Filstatus.Invalid), "*okant.pri").Any(), 30000));
+            var file = new ExtendedFileInfo(Directory.GetFiles(Folders.FullFolder(Enums.Filstatus.Invalid), "*okant.pri").Single());
+            Assert.Equal(Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums.SenderXCValidationResult.AktivtAvtalsobjektSaknas,
+                         new AonumValidationResultRepository().LoadByFilename(file.Name).ResultRows.Single().Status);
+
+            var dialogue = new CorrectingDialogue();
+            _service.invalidFileProcessor.atgardaDialogue = dialogue;
+            _service.ProcessInvalid(file);
+
+            Assert.Equal(System.Drawing.Color.Yellow, dialogue.VonumCellColor);
+            Assert.True(TestEnvironment.WaitFor(() => Uploaded().Any(b => !before.Contains(b.Name) && b.Name.EndsWith("okant.pri.gz")), 30000));
+            Assert.Contains("35 2 \n12345678~", Gunzip(Uploaded().Single(b => !before.Contains(b.Name) && b.Name.EndsWith("okant.pri.gz"))));
+        }
+
+        [Fact]
+        public void CorruptAndTooLongFilesGoToFelaktigaFiler()
+        {
+            var results = new List<ResultCodeGrovvalideringOchKomplettering>();
+            _service.filValiderareGrovvalideringOchKomplettering.OnFinished += (result, path, unique) => results.Add(result);
+            SendThroughTheWatchedFolder("trasig.pri", "1 1 \nutan avslut");
+            Assert.True(TestEnvironment.WaitFor(() => File.Exists(Path.Combine(Folders.InvalidFiles, "trasig.pri"))));
+
+            var longName = new string('l', 190) + ".pri";
+            SendThroughTheWatchedFolder(longName, File.ReadAllText(Example("exempel.pri")));
+            Assert.True(TestEnvironment.WaitFor(() => Directory.GetFiles(Folders.InvalidFiles, "*" + longName).Any()));
+            Assert.Equal(new[] { ResultCodeGrovvalideringOchKomplettering.FilKorrupt, ResultCodeGrovvalideringOchKomplettering.FilenameTooLong }, results.ToArray());
+        }
+
+        [Fact]
+        public void SizeLimitsWarnAndRefuse()
+        {
+            Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeOK, new FilstorleksValiderare("pri", 4 * 1024 * 1024 - 1).Status);
+            Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeAlmostTooLarge, new FilstorleksValiderare("pri", 4 * 1024 * 1024).Status);
+            Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeTooLarge, new FilstorleksValiderare("hpr", 100L * 1024 * 1024).Status);
+            Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeOK, new FilstorleksValiderare("ktr", 100L * 1024 * 1024).Status);
+
+            var processing = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendProcessing), "stor.pri");
+            using (var stream = File.Create(processing))
+            {
+                stream.SetLength(6 * 1024 * 1024);
+            }
+            var results = new List<ResultCodeGrovvalideringOchKomplettering>();
+            var grovvalidering = new FilValiderareGrovvalidering();
+            grovvalidering.OnFinished += (result, path, unique) => results.Add(result);
+            grovvalidering.GrovvalideraOchKompletteraFil(processing);
+            Assert.Equal(ResultCodeGrovvalideringOchKomplettering.FileTooLarge, results.Single());
+            Assert.True(File.Exists(Path.Combine(Folders.InvalidFiles, "stor.pri")));
+        }
+
+        [Fact]
+        public void SentFileWithoutStemCoordinatesGivesTheCoordinateNotice()
+        {
+            var results = new List<SlutvalideringResult>();
+            _service.filValiderareSlutvalidering.OnFinished += results.Add;
+            Globals.senderInstellningar.ValideraStamkoordinat = true;
+            try
+            {
+                var hpr = File.ReadAllText(Example("exempel.hpr"));
+                SendThroughTheWatchedFolder("utan-koordinat.hpr", hpr.Replace("<Latitude>62.3906</Latitude>", "<Latitude>-1</Latitude>"));
+                SendThroughTheWatchedFolder("med-koordinat.hpr", hpr);
+                Assert.True(TestEnvironment.WaitFor(() => results.Count == 2, 30000));
+            }
+            finally
+            {
+                Globals.senderInstellningar.ValideraStamkoordinat = false;
+            }
+            Assert.Contains(ResultCodeSlutvalidering.GiltigStamkoordinatSaknas, results.Single(r => r.FullPath.EndsWith("utan-koordinat.hpr")).ResultCodes);
+            Assert.DoesNotContain(ResultCodeSlutvalidering.GiltigStamkoordinatSaknas, results.Single(r => r.FullPath.EndsWith("med-koordinat.hpr")).ResultCodes);
+        }
+
+        [Fact]
+        public void TaBortMovesTheFileToTheTrash()
+        {
+            var trash = Path.Combine(TestEnvironment.DataFolder, "xdg");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", trash);
+            var file = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "borttagen.pri");
+            File.WriteAllText(file, "1 1 \nx~");
+
+            DALTEDOR.Sender.Infra.Utilities.MoveFileToRecycleBin(file);
+
+            Assert.False(File.Exists(file));
+            Assert.Equal("1 1 \nx~", File.ReadAllText(Path.Combine(trash, "Trash", "files", "borttagen.pri")));
+            Assert.Contains("Path=" + file, File.ReadAllText(Path.Combine(trash, "Trash", "info", "borttagen.pri.trashinfo")));
         }
     }
 }

@@ -112,13 +112,12 @@ namespace DALTEDOR.Sender.Pres
 
             // The index column is hidden but kept, because buttonOK_Click reads the record Index
             // back from it.
-            dgv.Columns[kolIndex].Width = 0;
+            // Hidden columns keep their minimum width; a width below it is refused on Mono.
             dgv.Columns[kolIndex].Visible = false;
             dgv.Columns[kolObjektnamn].Width = 250;
             dgv.Columns[kolObjektId].Width = 100;
             dgv.Columns[kolDelobjektId].Width = 100;
             dgv.Columns[kolVonum].Width = 120;
-            dgv.Columns[kolUppdragsgivare].Width = 0;
             dgv.Columns[kolUppdragsgivare].Visible = false;
 
             for (int i = 0; i < _objectDefinitionValues.Count; i++)
@@ -136,7 +135,6 @@ namespace DALTEDOR.Sender.Pres
 
             for (int i = 0; i < _objectDefinitionValues.Count; i++)
             {
-                dgv.Rows.Add();
                 dgv.Rows[i].Cells[kolIndex].ReadOnly = true;
                 dgv.Rows[i].Cells[kolObjektnamn].ReadOnly = true;
 
