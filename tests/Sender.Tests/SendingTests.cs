@@ -107,6 +107,30 @@ namespace Sender.Tests
             Assert.Contains(history, name => name.EndsWith("exempel.hpr.gz"));
         }
 
+        [Fact]
+        public void AutomaticSendTakesAWatchedFileOnWithoutAClick()
+        {
+            var before = Uploaded().Select(b => b.Name).ToList();
+            Globals.senderInstellningar.SkickaAutomatiskt = true;
+            try
+            {
+                Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
+                File.Copy(Example("exempel.hpr"), Path.Combine(Folders.SendToDaltedor, "automatisk.hpr"));
+                var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "automatisk.hpr");
+                Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
+
+                // What the main window does with each file that arrives in SendReady.
+                typeof(DALTEDOR.Sender.Pres.FormSender).GetMethod("HandleFileHasBeenMovedToSendReady", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                                       .Invoke(TestEnvironment.MainWindow, new object[] { ready });
+
+                Assert.True(TestEnvironment.WaitFor(() => Uploaded().Any(b => !before.Contains(b.Name) && b.Name.EndsWith("automatisk.hpr.gz")), 30000));
+            }
+            finally
+            {
+                Globals.senderInstellningar.SkickaAutomatiskt = false;
+            }
+        }
+
         /// <summary>
         /// Åtgärda as AtgardaDialogue runs it, with the real FormAtgardaFlera: the unknown number's
         /// cell is yellow, a corrected number is accepted with OK.
