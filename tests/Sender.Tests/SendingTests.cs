@@ -61,11 +61,22 @@ namespace Sender.Tests
 
         private static string Gunzip(CloudBlockBlob blob) => TestEnvironment.Gunzip(blob, System.Text.Encoding.GetEncoding("ISO-8859-1"));
 
+        /// <summary>
+        /// A file written elsewhere and moved into a watched folder, so the watcher never meets it
+        /// half written (within one process the open file would also lock it out).
+        /// </summary>
+        private static void Drop(string folder, string name, string content)
+        {
+            var temporary = Path.Combine(TestEnvironment.DataFolder, Guid.NewGuid().ToString("N"));
+            File.WriteAllText(temporary, content, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            File.Move(temporary, Path.Combine(folder, name));
+        }
+
         /// <summary>A file arriving in the "Skicka till DALTEDOR" folder, then sent as Skicka sends the checked files.</summary>
         private static void SendThroughTheWatchedFolder(string name, string content)
         {
             Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
-            File.WriteAllText(Path.Combine(Folders.SendToDaltedor, name), content, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            Drop(Folders.SendToDaltedor, name, content);
             var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), name);
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
             FileMover.MoveSelectedFilesFromSendReadyAndSendCancelled(new List<ExtendedFileInfo> { new ExtendedFileInfo(ready) { Status = Enums.Filstatus.SendReady } });
@@ -81,8 +92,8 @@ namespace Sender.Tests
             Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
             var before = Uploaded().Select(b => b.Name).ToList();
 
-            File.Copy(Example("exempel.pri"), Path.Combine(_watched, "exempel.pri"));
-            File.Copy(Example("exempel.hpr"), Path.Combine(Folders.SendToDaltedor, "exempel.hpr"));
+            Drop(_watched, "exempel.pri", File.ReadAllText(Example("exempel.pri")));
+            Drop(Folders.SendToDaltedor, "exempel.hpr", File.ReadAllText(Example("exempel.hpr")));
 
             var ready = Folders.FullFolder(Enums.Filstatus.SendReady);
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(Path.Combine(ready, "exempel.pri")) && File.Exists(Path.Combine(ready, "exempel.hpr"))));
@@ -115,7 +126,7 @@ namespace Sender.Tests
             try
             {
                 Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
-                File.Copy(Example("exempel.hpr"), Path.Combine(Folders.SendToDaltedor, "automatisk.hpr"));
+                Drop(Folders.SendToDaltedor, "automatisk.hpr", File.ReadAllText(Example("exempel.hpr")));
                 var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "automatisk.hpr");
                 Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
 
