@@ -24,9 +24,15 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; then
     done
 fi
 
+# Windows names the process after its exe, and the program counts running copies by that name; on
+# Mono other processes show under the runtime's name, so run it through a copy of the runtime named
+# SenderXC (a symlink keeps the runtime's name).
+mkdir -p run/bin
+cp -u "$(readlink -f "$(command -v mono)")" run/bin/SenderXC
+
 cd run
 if [ -n "${DISPLAY:-}" ]; then
-    mono "$root/002_DALTEDORSender/bin/Debug/net48/SenderXC.exe" Manual "$@"
+    bin/SenderXC "$root/002_DALTEDORSender/bin/Debug/net48/SenderXC.exe" Manual "$@"
 else
-    xvfb-run -a -s "-screen 0 1280x1024x24" mono "$root/002_DALTEDORSender/bin/Debug/net48/SenderXC.exe" Manual "$@"
+    xvfb-run -a -s "-screen 0 1280x1024x24" bin/SenderXC "$root/002_DALTEDORSender/bin/Debug/net48/SenderXC.exe" Manual "$@"
 fi

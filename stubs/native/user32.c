@@ -1,5 +1,6 @@
 /* Stand-in for the two calls Sender XC makes into Windows' user32 (SingleInstanceHelper.cs), built to
-   libuser32.so beside the program so that Mono finds it. Windows itself is not rebuilt here. */
+   libuser32.so beside the program so that Mono finds it. Windows itself is not rebuilt here.
+   PostMessage delivers nothing: a second start exits, but the running copy is not brought forward. */
 #include <stdint.h>
 
 /* The same id for the same name, in the range Windows gives registered messages (0xC000-0xFFFF). */

@@ -75,6 +75,11 @@ namespace DALTEDOR.Sender.Domain
 					{
 						filValiderareGrovvalideringOchKomplettering.ProcessNextFile();
 					}
+					else
+					{
+						// No stage can act now (no contact, or a file waits for the user): try again on the next tick.
+						break;
+					}
 				}
 			}
 

@@ -138,7 +138,7 @@ namespace DALTEDOR.Sender.Pres
             if (tab == 101)
             {
                 //Show invalid files
-                Process.Start("explorer.exe", Folders.InvalidFiles);
+                Process.Start("explorer.exe", "\"" + Folders.InvalidFiles + "\"");
             }
             else if (tab == 100)
             {
@@ -1733,7 +1733,7 @@ namespace DALTEDOR.Sender.Pres
 
         private void visaFelaktigafilerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start("explorer.exe", Folders.InvalidFiles);
+            Process.Start("explorer.exe", "\"" + Folders.InvalidFiles + "\"");
         }
 
         private void visaLoggToolStripMenuItem_Click_1(object sender, EventArgs e)

@@ -42,6 +42,7 @@ public partial class FormSenderSettings : Form
         // Each raise refills the lists and resets their SelectedIndex to -1, clearing the current
         // picks.
         Globals.ConfigUpdatedEvent += FillComboBoxes;
+        FormClosed += (s, e) => Globals.ConfigUpdatedEvent -= FillComboBoxes;
     }
 
     private void FillComboBoxes()

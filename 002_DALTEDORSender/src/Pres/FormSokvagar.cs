@@ -603,7 +603,7 @@ namespace DALTEDOR.Sender.Pres
 
 				// The form closes only after a successful save. When validation fails it stays
 				// open with the user's changes.
-				Dispose();
+				Close();
 			}
 		}
 
