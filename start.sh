@@ -6,18 +6,26 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 root="$PWD"
-dotnet build Sender.slnx -v quiet -nologo >/dev/null
+dotnet build Sender.slnx -v quiet -nologo
 source .ci/azurite
+# Stops what this script started (the web API stand-in, the storage emulator) when it ends.
+trap 'kill ${webapi:-} ${azurite_pid:-} 2>/dev/null || true' EXIT
 
 mkdir -p run
 export ALLUSERSPROFILE="$root/run/data"
 export SENDERXC_IOTHUB="${SENDERXC_IOTHUB:-$root/run/iothub}"
 export PATH="$root/stubs/explorer:$PATH"
 
+# The shipped settings files, put into Config where absent, as the installer does.
+config="$ALLUSERSPROFILE/DALTEDOR\\SenderXC/Config"
+mkdir -p "$config"
+for file in 002_DALTEDORSender/Config/*.xml; do
+    [ -e "$config/$(basename "$file")" ] || cp "$file" "$config/"
+done
+
 if ! (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; then
-    mono stubs/WebApi/bin/Debug/net48/SenderWebApiStandIn.exe > run/webapi.log 2>&1 &
+    mono stubs/WebApi/bin/Debug/net48/SenderWebApiStandIn.exe stubs/WebApi/data > run/webapi.log 2>&1 &
     webapi=$!
-    trap 'kill $webapi 2>/dev/null || true' EXIT
     for _ in $(seq 1 50); do
         (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break
         sleep 0.2

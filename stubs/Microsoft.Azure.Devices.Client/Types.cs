@@ -8,7 +8,6 @@ namespace Microsoft.Azure.Devices.Client
 {
     public enum TransportType
     {
-        Amqp,
         Http1,
         Mqtt_WebSocket_Only,
         Mqtt_Tcp_Only
@@ -25,11 +24,9 @@ namespace Microsoft.Azure.Devices.Client
     public enum ConnectionStatusChangeReason
     {
         Connection_Ok,
-        Expired_SAS_Token,
         Device_Disabled,
         Bad_Credential,
         Retry_Expired,
-        No_Network,
         Communication_Error,
         Client_Close
     }

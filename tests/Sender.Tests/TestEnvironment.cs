@@ -50,6 +50,8 @@ namespace Sender.Tests
                 CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), WebApiData);
                 Folders.CustomerDataFolder = Path.Combine(DataFolder, "DALTEDORData");
                 Folders.Setup();
+                // The shipped settings files, as the installer puts them into Config.
+                CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config"), Folders.Config);
                 Globals.Initialize();
                 Globals.loggerForSender.LogFolder = Folders.Log;
                 Globals.loggerForSender.ConfigureLogger(Globals.traceLogger);

@@ -18,7 +18,7 @@ namespace DALTEDOR.Sender.Domain
 
         /// <summary>
         /// Returns the extension for the chosen standard, or an empty string when ValdStandard is
-        /// neither StanfordKlassisk nor StanForD2010.
+        /// neither StanForDClassic nor StanForD2010.
         /// </summary>
         public string ValdExtension()
         {

@@ -272,7 +272,6 @@ namespace DALTEDOR.Sender.Domain
 
             return false;
         }
-    
 
         /// <summary>
         /// The folder the user chooses; empty when the dialog is cancelled.

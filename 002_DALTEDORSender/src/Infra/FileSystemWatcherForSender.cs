@@ -21,7 +21,7 @@ namespace DALTEDOR.Sender.Infra
             fileSystemWatcher = new FileSystemWatcher(Folders.FullFolder(filstatus), searchPattern)
             {
                 SynchronizingObject = synchronizingObject,
-                NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite
+                NotifyFilter = NotifyFilters.FileName
             };
             fileSystemWatcher.Created += (sender, e) => OnCreated?.Invoke(filstatus, e.FullPath);
             fileSystemWatcher.Deleted += (sender, e) => OnDeleted?.Invoke(filstatus, e.FullPath);

@@ -48,24 +48,6 @@ namespace DALTEDOR.Sender.Infra
             ErrorFiles = CustomerDataFolder + "\\Felmeddelanden";
             
             CreateFoldersThatDoesNotExist();
-            CopyShippedConfigFiles();
-        }
-
-        /// <summary>
-        /// Puts the settings files shipped beside the program into Config where they are absent,
-        /// as the installer does.
-        /// </summary>
-        private static void CopyShippedConfigFiles()
-        {
-            var shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
-            foreach (var file in Directory.Exists(shipped) ? Directory.GetFiles(shipped) : new string[0])
-            {
-                var target = Path.Combine(Config, Path.GetFileName(file));
-                if (!File.Exists(target))
-                {
-                    File.Copy(file, target);
-                }
-            }
         }
 
         private static void CreateFoldersThatDoesNotExist()

@@ -135,6 +135,7 @@ namespace DALTEDOR.Sender.Pres
 
             for (int i = 0; i < _objectDefinitionValues.Count; i++)
             {
+                dgv.Rows.Add();
                 dgv.Rows[i].Cells[kolIndex].ReadOnly = true;
                 dgv.Rows[i].Cells[kolObjektnamn].ReadOnly = true;
 

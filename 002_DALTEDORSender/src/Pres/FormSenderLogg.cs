@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DALTEDOR.Sender.Infra;
@@ -8,25 +7,12 @@ namespace DALTEDOR.Sender.Pres
     /// <summary>
     /// Loggar › Systemhändelser: the content of SenderXC.log.
     /// </summary>
-    public class FormSenderLogg : Form
+    public partial class FormSenderLogg : Form
     {
         public FormSenderLogg()
         {
-            Text = "Sender XC - Systemhändelser";
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(800, 500);
-
-            var textBoxLogg = new TextBox
-            {
-                Name = "textBoxLogg",
-                Multiline = true,
-                ReadOnly = true,
-                ScrollBars = ScrollBars.Both,
-                WordWrap = false,
-                Dock = DockStyle.Fill,
-                Text = ReadLog()
-            };
-            Controls.Add(textBoxLogg);
+            InitializeComponent();
+            textBoxLogg.Text = ReadLog();
         }
 
         /// <summary>

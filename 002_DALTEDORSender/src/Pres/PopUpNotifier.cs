@@ -47,7 +47,7 @@ namespace DALTEDOR.Sender.Pres
         /// <summary>
         /// The tab of TabPageInSender that a notice is about.
         /// </summary>
-        public static int TabFor(NotificationType notificationType)
+        private static int TabFor(NotificationType notificationType)
         {
             switch (notificationType)
             {
