@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Domain.Messaging;
+using DALTEDOR.Sender.Domain.StatusHandling;
 using DALTEDOR.Sender.Infra;
 using DALTEDOR.Sender.Infra.Messaging;
 using Microsoft.Azure.Devices.Client;
@@ -20,12 +21,12 @@ using Xunit;
 namespace Sender.Tests
 {
     /// <summary>
-    /// The hub's jobs through DeviceClientWrapper and the program's handlers, wired as
-    /// FormSender.InitializeIoTConnectivity wires them, against the hub stand-in and the storage emulator.
+    /// The hub's jobs through the main window's device client and handlers, connected as Verifiera
+    /// connects it, against the hub stand-in and the storage emulator.
     /// </summary>
+    [Collection("Sender XC")]
     public class HubTests : IDisposable
     {
-        private readonly List<string> _calls = new List<string>();
         private readonly string _deviceId = "maskin-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public HubTests()
@@ -35,13 +36,7 @@ namespace Sender.Tests
 
         public void Dispose()
         {
-            if (Globals.deviceClient != null)
-            {
-                Globals.IoTCancellationTokenSource.Cancel();
-                Globals.deviceClient.DisposeAsync().AsTask().Wait();
-                Globals.deviceClient = null;
-            }
-            Globals.iotHubConnectionStringRepository.Reset();
+            TestEnvironment.Disconnect();
         }
 
         private string Register(string key = "a2V5LWZvci10ZXN0")
@@ -50,7 +45,7 @@ namespace Sender.Tests
             return $"HostName=localhub;DeviceId={_deviceId};SharedAccessKey={key}";
         }
 
-        private ConnectionStatusChangeReason? Connect(string connectionString) => HubConnection.Connect(connectionString, _calls);
+        private static bool Connect(string connectionString) => TestEnvironment.Connect(() => Globals.iotHubConnectionStringRepository.Set(connectionString));
 
         private string Send(object command, string type = null)
         {
@@ -77,10 +72,8 @@ namespace Sender.Tests
         public void ConnectsAndExchangesTheTwinAndAWrongKeyIsBadCredential()
         {
             var connectionString = Register();
-            Assert.Null(Connect(connectionString));
-            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
-            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected &&
-                TestEnvironment.Hub.ReadTwin(_deviceId).Reported.Contains("SenderBinaryVersion")));
+            Assert.True(Connect(connectionString));
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadTwin(_deviceId).Reported.Contains("SenderBinaryVersion")));
             Assert.Equal(VersionHelper.GetSenderBinaryVersion(), (string)TestEnvironment.Hub.ReadTwin(_deviceId).Reported["SenderBinaryVersion"]);
 
             var version = Globals.deviceSettings.LocalTwinDesiredPropertyVersion + 5;
@@ -92,7 +85,9 @@ namespace Sender.Tests
             Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadTwin(_deviceId).Reported["LogLevel"] as string == "Verbose"));
             Assert.Equal(version, Globals.deviceSettingsRepository.Load().LocalTwinDesiredPropertyVersion);
 
-            Assert.Equal(ConnectionStatusChangeReason.Bad_Credential, Connect(connectionString.Replace("a2V5LWZvci10ZXN0", "ZmVs")));
+            // Not waited for: the connection error dialog is modal on the UI thread.
+            TestEnvironment.MainWindow.BeginInvoke(new Action(() => Globals.iotHubConnectionStringRepository.Set(connectionString.Replace("a2V5LWZvci10ZXN0", "ZmVs"))));
+            Assert.Contains("Bad_Credential", TestEnvironment.Answer("FormConnection", System.Windows.Forms.DialogResult.OK));
             Assert.False(Globals.deviceClient.IsDeviceConnected);
         }
 
@@ -112,14 +107,13 @@ namespace Sender.Tests
                 var sas = blob.GetSharedAccessSignature(new SharedAccessBlobPolicy { Permissions = SharedAccessBlobPermissions.Read, SharedAccessExpiryTime = DateTimeOffset.UtcNow.AddHours(1) });
                 return new Resource(blob.Uri + sas, ResourceType.Pin) { Name = name };
             }
-            Connect(Register());
+            Assert.True(Connect(Register()));
 
             var messageId = Send(new DistributeEnvelopeTransmissionCommand(new List<Resource> { Upload("tall.pin", "pin-innehåll"), Upload("gran.apt", "apt-innehåll") }));
 
             Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadEvents(_deviceId).Any(e => (string)e["correlationId"] == messageId)));
             Assert.Equal("pin-innehåll", File.ReadAllText(Path.Combine(pinFolder, "tall.pin")));
             Assert.Equal("apt-innehåll", File.ReadAllText(Path.Combine(Folders.Download, "gran.apt")));
-            Assert.Equal(2, _calls.Count(c => c == "distributed"));
             var names = Enumerable.Range(0, StatusManager.FilesReceiveCompleted.Count).Select(i => StatusManager.FilesReceiveCompleted.ItemAt(i).Filename).ToList();
             Assert.Contains("tall.pin", names);
             Assert.Contains("gran.apt", names);
@@ -132,15 +126,16 @@ namespace Sender.Tests
         public void FailedFileMovesToInvalidWithAnErrorMessage()
         {
             File.WriteAllText(Path.Combine(Folders.OriginalFiles, "avverkning.pri"), "1 1\n");
-            Connect(Register());
+            Assert.True(Connect(Register()));
 
             Send(new SetFileFailedCommand("20261214-avverkning.pri", "Filen saknar avtalsobjekt.", "Felaktig fil"));
 
-            Assert.True(TestEnvironment.WaitFor(() => _calls.Any(c => c.StartsWith("failed "))));
+            // The main window lists the new error message as unopened.
+            var errorFile = SetFileFailedExtensions.ComposeErrorFileName("20261214-avverkning.pri");
+            Assert.True(TestEnvironment.WaitFor(() => Enumerable.Range(0, StatusManager.FilesUnopenedErrorMessages.Count).Any(i => StatusManager.FilesUnopenedErrorMessages.ItemAt(i).Filename == errorFile)));
             Assert.True(File.Exists(Path.Combine(Folders.InvalidFiles, "avverkning.pri")));
             Assert.False(File.Exists(Path.Combine(Folders.OriginalFiles, "avverkning.pri")));
-            var errorFile = _calls.Single(c => c.StartsWith("failed ")).Substring("failed ".Length);
-            var content = new ErrorFileContentRepository().LoadByFullPath(errorFile);
+            var content = new ErrorFileContentRepository().LoadByFullPath(Path.Combine(Folders.ErrorFiles, errorFile));
             Assert.Contains("Felaktig fil", content.ToString());
             Assert.Contains("Filen saknar avtalsobjekt.", content.ToString());
         }
@@ -148,13 +143,13 @@ namespace Sender.Tests
         [Fact]
         public void FeedbackIsSavedUnreadAndACodeBelowOneIsRefused()
         {
-            Connect(Register());
+            Assert.True(Connect(Register()));
             var before = Globals.fileFeedbackRepository.Load().Count;
 
             Send(new SetFileFeedbackCommand("stock.hpr", new List<FileFeedback> { new FileFeedback("Volym avviker", "Kontroll", 0) }));
             Send(new SetFileFeedbackCommand("stock.hpr", new List<FileFeedback> { new FileFeedback("Klar", "Mottagen", 1), new FileFeedback("Kontrollerad", "Mottagen", 2) }));
 
-            Assert.True(TestEnvironment.WaitFor(() => InboxEmpty() && _calls.Contains("feedback")));
+            Assert.True(TestEnvironment.WaitFor(() => InboxEmpty() && Globals.fileFeedbackRepository.Load().Count == before + 2));
             var saved = Globals.fileFeedbackRepository.Load();
             Assert.Equal(before + 2, saved.Count);
             Assert.DoesNotContain(saved, f => f.Message == "Volym avviker");
@@ -171,7 +166,7 @@ namespace Sender.Tests
             Globals.traceLogger.Info("Loggrad för uppladdningstest");
             Globals.traceLogger.Flush();
             File.WriteAllText(Path.Combine(Folders.OriginalFiles, "original.hpr"), "<Original/>");
-            Connect(Register());
+            Assert.True(Connect(Register()));
 
             Send(new SendLogsToSelneraCommand());
             Send(new SendOriginalFileToSelneraCommand { Filename = "original.hpr.gz" });
@@ -185,29 +180,25 @@ namespace Sender.Tests
         public void ResetClearsTheConnectionAndANewConnectionStringConnectsAgain()
         {
             var connectionString = Register();
-            Globals.iotHubConnectionStringRepository.Set(connectionString);
-            Globals.senderInstellningar.Anvendarnamn = "sdcgpx123456";
-            Globals.senderInstellningar.Losenord = "4711";
-            Connect(connectionString);
-            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
+            Assert.True(Connect(connectionString));
 
             Send(new ResetIoTConnectionCommand());
 
-            Assert.True(TestEnvironment.WaitFor(() => _calls.Contains("reset")));
-            Assert.Null(Globals.deviceClient);
+            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient == null));
             Assert.Equal("", Globals.iotHubConnectionStringRepository.LoadAndDecrypt());
             Assert.False(Globals.iotHubConnectionStringRepository.IsValid());
             Assert.Null(Globals.senderInstellningarRepository.Load().Anvendarnamn);
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.OnUi(() => TestEnvironment.MainWindow.Controls.Find("textBoxVisatAnvendarnamn", true).Single().Text) == ""));
 
-            Assert.True(Globals.iotHubConnectionStringRepository.Set(connectionString));
-            Connect(connectionString);
-            Assert.True(TestEnvironment.WaitFor(() => Globals.deviceClient.IsDeviceConnected));
+            Assert.True(Connect(connectionString));
+            Globals.senderInstellningar.Anvendarnamn = "sdcgpx123456";
+            Globals.senderInstellningarRepository.Save(Globals.senderInstellningar);
         }
 
         [Fact]
         public void UnknownOrBrokenCommandsAreSkippedAndTheNextIsHandled()
         {
-            Connect(Register());
+            Assert.True(Connect(Register()));
 
             var unknown = Send("{}", "Sender.Contracts.Commands.OkandCommand, Sender.Contracts");
             var broken = Send("{ inte json", $"{typeof(SetDevicePropertiesCommand).FullName}, Sender.Contracts");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading.Tasks;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
 using Microsoft.Azure.Devices.Client;
@@ -13,46 +14,30 @@ using Xunit;
 namespace Sender.Tests
 {
     /// <summary>
-    /// The send job: watched folder, checks and completion, contract-number validation against the
-    /// web API stand-in, compression and upload to the storage emulator, as FormSender joins the parts.
+    /// The send job through the main window's send pipeline: watched folder, checks and completion,
+    /// contract-number validation against the web API stand-in, compression and upload to the
+    /// storage emulator, with the basic settings of TestEnvironment.
     /// </summary>
+    [Collection("Sender XC")]
     public class SendingTests : IDisposable
     {
         private readonly FileProcessingServiceSend _service;
         private readonly string _watched = Path.Combine(TestEnvironment.DataFolder, "maskin-" + Guid.NewGuid().ToString("N").Substring(0, 6));
-        private string _deviceId;
+        private readonly string _deviceId;
 
         public SendingTests()
         {
             TestEnvironment.StartWebApi();
             Globals.hostContactDetector.CheckConnectivityAsync().Wait();
-            _service = new FileProcessingServiceSend();
-            var settings = Globals.senderInstellningar;
-            settings.Anvendarnamn = "sdcgpx123456";
-            settings.ValdUppdragsgivare = new Uppdragsgivare("Norra Skogsbolaget", "1001");
-            settings.UtforandeAvverkningsforetag = "1234500042";
-            settings.MaskinensIdHosUppdragsgivarna = new List<MaskinensIdHosUppdragsgivaren> { new MaskinensIdHosUppdragsgivaren("1001", "4242", "") };
-            Assert.True(IotHelper.TrySetConnectionStringByPinCode("sdcgpx123456", "4711"));
+            _service = TestEnvironment.SendService;
+            Assert.True(TestEnvironment.Connect(() => IotHelper.TrySetConnectionStringByPinCode("sdcgpx123456", "4711")));
             _deviceId = IotHelper.GetDeviceId();
-            HubConnection.Connect(Globals.IotHubConnectionString, new List<string>());
             Assert.True(TestEnvironment.WaitFor(() => Globals.hostContactDetector.IsConnectedToIot()));
-
-            _service.fileSender.OnFileSentOk += FileMover.AddFileInfoToHistoryAndDeleteFile;
-            _service.HasFilesToProcess = () => new[]
-            {
-                Enums.Filstatus.SendUnprocessed, Enums.Filstatus.SendProcessing, Enums.Filstatus.SendUnvalidatedObjectDefinition, Enums.Filstatus.SendValidatingObjectDefinition,
-                Enums.Filstatus.SendUnvalidatedSlutvalidering, Enums.Filstatus.SendValidatingSlutvalidering, Enums.Filstatus.SendCompressable,
-                Enums.Filstatus.SendCompressed, Enums.Filstatus.SendQueued, Enums.Filstatus.SendCurrently
-            }.Any(status => DALTEDOR.Sender.Infra.Utilities.AnyFileInFolder(status));
         }
 
         public void Dispose()
         {
-            _service.HasFilesToProcess = () => false;
-            Globals.IoTCancellationTokenSource.Cancel();
-            Globals.deviceClient?.DisposeAsync().AsTask().Wait();
-            Globals.deviceClient = null;
-            Globals.iotHubConnectionStringRepository.Reset();
+            TestEnvironment.Disconnect();
         }
 
         private static string Example(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "examples", name);
@@ -125,14 +110,7 @@ namespace Sender.Tests
             Globals.senderInstellningar.SkickaAutomatiskt = true;
             try
             {
-                Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
                 Drop(Folders.SendToDaltedor, "automatisk.hpr", File.ReadAllText(Example("exempel.hpr")));
-                var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "automatisk.hpr");
-                Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
-
-                // What the main window does with each file that arrives in SendReady.
-                typeof(DALTEDOR.Sender.Pres.FormSender).GetMethod("HandleFileHasBeenMovedToSendReady", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                                                       .Invoke(TestEnvironment.MainWindow, new object[] { ready });
 
                 Assert.True(TestEnvironment.WaitFor(() => Uploaded().Any(b => !before.Contains(b.Name) && b.Name.EndsWith("automatisk.hpr.gz")), 30000));
             }
@@ -185,7 +163,7 @@ namespace Sender.Tests
 
             var dialogue = new CorrectingDialogue();
             _service.invalidFileProcessor.atgardaDialogue = dialogue;
-            _service.ProcessInvalid(file);
+            TestEnvironment.OnUi(() => _service.ProcessInvalid(file));
 
             Assert.Equal(System.Drawing.Color.Yellow, dialogue.VonumCellColor);
             Assert.True(TestEnvironment.WaitFor(() => Uploaded().Any(b => !before.Contains(b.Name) && b.Name.EndsWith("okant.pri.gz")), 30000));
@@ -193,17 +171,23 @@ namespace Sender.Tests
         }
 
         [Fact]
-        public void CorruptAndTooLongFilesGoToFelaktigaFiler()
+        public void CorruptTooLongAndTooLargeFilesGoToFelaktigaFiler()
         {
-            var results = new List<ResultCodeGrovvalideringOchKomplettering>();
-            _service.filValiderareGrovvalideringOchKomplettering.OnFinished += (result, path, unique) => results.Add(result);
+            var results = new Dictionary<string, ResultCodeGrovvalideringOchKomplettering>();
+            _service.filValiderareGrovvalideringOchKomplettering.OnFinished += (result, path, unique) => results[Path.GetFileName(path)] = result;
             SendThroughTheWatchedFolder("trasig.pri", "1 1 \nutan avslut");
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(Path.Combine(Folders.InvalidFiles, "trasig.pri"))));
 
             var longName = new string('l', 190) + ".pri";
             SendThroughTheWatchedFolder(longName, File.ReadAllText(Example("exempel.pri")));
             Assert.True(TestEnvironment.WaitFor(() => Directory.GetFiles(Folders.InvalidFiles, "*" + longName).Any()));
-            Assert.Equal(new[] { ResultCodeGrovvalideringOchKomplettering.FilKorrupt, ResultCodeGrovvalideringOchKomplettering.FilenameTooLong }, results.ToArray());
+
+            SendThroughTheWatchedFolder("stor.pri", File.ReadAllText(Example("exempel.pri")).PadRight(6 * 1024 * 1024));
+            Assert.True(TestEnvironment.WaitFor(() => File.Exists(Path.Combine(Folders.InvalidFiles, "stor.pri"))));
+
+            Assert.Equal(ResultCodeGrovvalideringOchKomplettering.FilKorrupt, results.Single(r => r.Key.EndsWith("trasig.pri")).Value);
+            Assert.Equal(ResultCodeGrovvalideringOchKomplettering.FilenameTooLong, results.Single(r => r.Key.EndsWith(longName)).Value);
+            Assert.Equal(ResultCodeGrovvalideringOchKomplettering.FileTooLarge, results.Single(r => r.Key.EndsWith("stor.pri")).Value);
         }
 
         [Fact]
@@ -213,18 +197,34 @@ namespace Sender.Tests
             Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeAlmostTooLarge, new FilstorleksValiderare("pri", 4 * 1024 * 1024).Status);
             Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeTooLarge, new FilstorleksValiderare("hpr", 100L * 1024 * 1024).Status);
             Assert.Equal(FilstorleksValiderare.FilstorleksStatus.FileSizeOK, new FilstorleksValiderare("ktr", 100L * 1024 * 1024).Status);
+        }
 
-            var processing = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendProcessing), "stor.pri");
-            using (var stream = File.Create(processing))
+        [Fact]
+        public void AFileWaitsWhileTheWebApiIsOutOfReachAndIsSentWhenItReturns()
+        {
+            var before = Uploaded().Select(b => b.Name).ToList();
+            TestEnvironment.StopWebApi();
+            try
             {
-                stream.SetLength(6 * 1024 * 1024);
+                Globals.hostContactDetector.CheckConnectivityAsync().Wait();
+                SendThroughTheWatchedFolder("vantar.hpr", File.ReadAllText(Example("exempel.hpr")));
+                var waiting = Folders.FullFolder(Enums.Filstatus.SendUnvalidatedObjectDefinition);
+                // Pågående, the main window's list of files to process, shows the file waiting.
+                var pagaende = (System.Windows.Forms.ListView)TestEnvironment.MainWindow.Controls.Find("listViewPagaendeFiler", true).Single();
+                Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.OnUi(() => pagaende.Items.Cast<System.Windows.Forms.ListViewItem>().Any(item => item.Tag is ExtendedFileInfo file && file.FullName.StartsWith(waiting)))));
+
+                // The main window's one-second timers pass on what is left of the moves to the list.
+                System.Threading.Thread.Sleep(2500);
+
+                // With no stage able to act, a pass of the pipeline returns, and the timer tries again.
+                Assert.True(Task.Run(() => _service.ProcessNextFile()).Wait(5000));
             }
-            var results = new List<ResultCodeGrovvalideringOchKomplettering>();
-            var grovvalidering = new FilValiderareGrovvalidering();
-            grovvalidering.OnFinished += (result, path, unique) => results.Add(result);
-            grovvalidering.GrovvalideraOchKompletteraFil(processing);
-            Assert.Equal(ResultCodeGrovvalideringOchKomplettering.FileTooLarge, results.Single());
-            Assert.True(File.Exists(Path.Combine(Folders.InvalidFiles, "stor.pri")));
+            finally
+            {
+                TestEnvironment.StartWebApi();
+                Globals.hostContactDetector.CheckConnectivityAsync().Wait();
+            }
+            Assert.True(TestEnvironment.WaitFor(() => Uploaded().Any(b => !before.Contains(b.Name) && b.Name.EndsWith("vantar.hpr.gz")), 30000));
         }
 
         [Fact]
@@ -249,18 +249,21 @@ namespace Sender.Tests
         }
 
         [Fact]
-        public void TaBortMovesTheFileToTheTrash()
+        public void TaBortRemovesTheCheckedFileFromSkickaFiler()
         {
-            var trash = Path.Combine(TestEnvironment.DataFolder, "xdg");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", trash);
-            var file = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "borttagen.pri");
-            File.WriteAllText(file, "1 1 \nx~");
+            Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
+            Drop(Folders.SendToDaltedor, "borttagen.hpr", File.ReadAllText(Example("exempel.hpr")));
+            var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "borttagen.hpr");
+            var list = (System.Windows.Forms.ListView)TestEnvironment.MainWindow.Controls.Find("listViewSkickaFiler", true).Single();
+            System.Windows.Forms.ListViewItem Listed() => list.Items.Cast<System.Windows.Forms.ListViewItem>().FirstOrDefault(item => ((ExtendedFileInfo)item.Tag).Name == "borttagen.hpr");
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.OnUi(Listed) != null));
 
-            DALTEDOR.Sender.Infra.Utilities.MoveFileToRecycleBin(file);
+            TestEnvironment.OnUi(() => Listed().Checked = true);
+            var button = (System.Windows.Forms.Button)TestEnvironment.MainWindow.Controls.Find("buttonTabortSkickaFlik", true).Single();
+            TestEnvironment.MainWindow.BeginInvoke(new Action(button.PerformClick));
+            TestEnvironment.Answer("MessageBoxForm", System.Windows.Forms.DialogResult.Yes);
 
-            Assert.False(File.Exists(file));
-            Assert.Equal("1 1 \nx~", File.ReadAllText(Path.Combine(trash, "Trash", "files", "borttagen.pri")));
-            Assert.Contains("Path=" + file, File.ReadAllText(Path.Combine(trash, "Trash", "info", "borttagen.pri.trashinfo")));
+            Assert.True(TestEnvironment.WaitFor(() => !File.Exists(ready) && TestEnvironment.OnUi(Listed) == null));
         }
     }
 }

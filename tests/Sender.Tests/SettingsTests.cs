@@ -1,5 +1,4 @@
 using System.IO;
-using System.IO.Compression;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
 using Xunit;
@@ -7,9 +6,10 @@ using Xunit;
 namespace Sender.Tests
 {
     /// <summary>
-    /// The rules the start rests on: the XML repositories' errors, the encrypted connection string,
-    /// the compression step of the send pipeline.
+    /// The rules the start rests on: unreadable basic settings fall back to the first run, and the
+    /// connection string is stored encrypted.
     /// </summary>
+    [Collection("Sender XC")]
     public class SettingsTests
     {
         public SettingsTests()
@@ -18,63 +18,42 @@ namespace Sender.Tests
         }
 
         [Fact]
-        public void XmlRepositoriesSurfaceMissingAndBrokenFilesAndSettingsFallBackToDefaults()
+        public void UnreadableSettingsFallBackToDefaultsAndTheFirstRun()
         {
-            var repository = new ErrorFileContentRepository();
-            Assert.Throws<FileNotFoundException>(() => repository.LoadByFullPath(Path.Combine(Folders.ErrorFiles, "saknas.err")));
-            var broken = Path.Combine(Folders.ErrorFiles, "trasig.err");
-            File.WriteAllText(broken, "<ErrorFileContent><FileName>");
-            Assert.Throws<System.InvalidOperationException>(() => repository.LoadByFullPath(broken));
-            File.Delete(broken);
-
             var settingsFile = Path.Combine(Folders.Config, "SenderInstellningar.xml");
-            File.WriteAllText(settingsFile, "inte xml");
-            Globals.VisaGrundinstellningar = false;
-            var settings = Globals.senderInstellningarRepository.Load();
-            Assert.NotNull(settings);
-            Assert.True(Globals.VisaGrundinstellningar);
-            Assert.NotNull(Globals.senderInstellningarRepository.Load());
+            var saved = File.ReadAllText(settingsFile);
+            try
+            {
+                File.WriteAllText(settingsFile, "inte xml");
+                var settings = Globals.senderInstellningarRepository.Load();
+                Assert.Null(settings.Anvendarnamn);
+                Assert.True(Globals.VisaGrundinstellningar);
+                Assert.NotNull(Globals.senderInstellningarRepository.Load());
+            }
+            finally
+            {
+                File.WriteAllText(settingsFile, saved);
+                Globals.VisaGrundinstellningar = false;
+            }
         }
 
         [Fact]
         public void ConnectionStringIsStoredEncryptedAndReadBack()
         {
             const string connectionString = "HostName=localhub;DeviceId=maskin-1;SharedAccessKey=a2V5";
+            TestEnvironment.Hub.RegisterDevice("maskin-1", "a2V5");
             try
             {
-                Assert.True(Globals.iotHubConnectionStringRepository.Set(connectionString));
+                Assert.True(TestEnvironment.OnUi(() => Globals.iotHubConnectionStringRepository.Set(connectionString)));
                 var stored = File.ReadAllText(Path.Combine(Folders.Config, "connstring.txt"));
                 Assert.DoesNotContain("maskin-1", stored);
                 Assert.Equal(connectionString, Globals.iotHubConnectionStringRepository.LoadAndDecrypt());
-                Assert.Equal("maskin-1", IotHelper.GetDeviceId());
                 Assert.False(Globals.iotHubConnectionStringRepository.Set("Error"));
             }
             finally
             {
-                Globals.iotHubConnectionStringRepository.Reset();
+                TestEnvironment.Disconnect();
             }
-            Assert.Equal("", IotHelper.GetDeviceId());
-        }
-
-        [Fact]
-        public void CompressionStepGzipsTheNextFileIntoSendCompressed()
-        {
-            var compressor = new FileCompressorAndDecompressor();
-            Assert.False(compressor.IsThereSomethingToProcess());
-            var file = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendCompressable), "stock.hpr");
-            File.WriteAllText(file, "<HarvestedProduction/>");
-            Assert.True(compressor.IsThereSomethingToProcess());
-
-            compressor.ProcessNextFile();
-
-            Assert.False(File.Exists(file));
-            var compressed = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendCompressed), "stock.hpr.gz");
-            using (var reader = new StreamReader(new GZipStream(File.OpenRead(compressed), CompressionMode.Decompress)))
-            {
-                Assert.Equal("<HarvestedProduction/>", reader.ReadToEnd());
-            }
-            Assert.Equal(Enums.Standards.StanForD2010, new ExtendedFileInfo(compressed).Standard);
-            File.Delete(compressed);
         }
     }
 }

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Sender.Tests
 {
+    [Collection("Sender XC")]
     public class StartTests
     {
         public StartTests()
@@ -21,11 +22,12 @@ namespace Sender.Tests
             Assert.Equal(new[] { "1001", "1002" }, Globals.valbaraUppdragsgivare.Uppdragsgivarna.Select(u => u.GPXnr));
             Assert.Contains(Globals.filparOchSokvegarHandler.filpardataSkicka, f => f.ExtensionStanfordClassic == "pri" && f.ExtensionStanford2010 == "hpr");
             Assert.Equal("övriga", Globals.filparOchSokvegarHandler.filpardataHamta.Last().Namn);
-            Assert.True(Globals.VisaGrundinstellningar);
+            Assert.False(Globals.VisaGrundinstellningar);
             Assert.True(Directory.Exists(Folders.FullFolder(Enums.Filstatus.SendReady)));
 
             var form = TestEnvironment.MainWindow;
-            Assert.Equal(6, form.Controls.Find("tabControl1", true).OfType<System.Windows.Forms.TabControl>().Single().TabPages.Count);
+            Assert.Equal(6, TestEnvironment.OnUi(() => form.Controls.Find("tabControl1", true).OfType<System.Windows.Forms.TabControl>().Single().TabPages.Count));
+            Assert.Equal("sdcgpx123456", TestEnvironment.OnUi(() => form.Controls.Find("textBoxVisatAnvendarnamn", true).Single().Text));
             Assert.NotNull(StatusManager.FilesSendReady.fileSystemWatcher);
         }
     }

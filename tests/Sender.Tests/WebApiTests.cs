@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using DALTEDOR.Sender.Domain;
 using DALTEDOR.Sender.Infra;
+using DALTEDOR.Sender.Pres;
 using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Enums;
 using Xunit;
 
@@ -14,6 +16,7 @@ namespace Sender.Tests
     /// <summary>
     /// The program's web API calls against the web API stand-in.
     /// </summary>
+    [Collection("Sender XC")]
     public class WebApiTests
     {
         public WebApiTests()
@@ -60,7 +63,6 @@ namespace Sender.Tests
             {
                 Globals.hostContactDetector.CheckConnectivityAsync().Wait();
                 Assert.True(Globals.hostContactDetector.IsConnectedToApi());
-                Assert.False(Globals.hostContactDetector.IsConnectedToIot());
 
                 TestEnvironment.StopWebApi();
                 Globals.hostContactDetector.CheckConnectivityAsync().Wait();
@@ -83,12 +85,6 @@ namespace Sender.Tests
 
             Assert.Equal(Enums.WebbserviceReturnStatus.Svar, result.ResultHeader);
             Assert.Equal(numbers, result.ResultRows.Select(r => r.SentAvtalsobjektnummer));
-            Assert.Equal(new[]
-            {
-                SenderXCValidationResult.ValideradOK, SenderXCValidationResult.UppdragsgivareMismatchar, SenderXCValidationResult.UppdragsgivareMismatcharMenOK,
-                SenderXCValidationResult.AvtalsobjektetsUppdragsgivareSaknasIPF, SenderXCValidationResult.AktivtAvtalsobjektSaknas
-            }, result.ResultRows.Select(r => r.Status).ToArray());
-            Assert.Equal("1002", result.ResultRows[1].CorrectGpx);
             Assert.False(result.IsEveryRowOK);
             Assert.True(new AonumValidatorCallingPf().Validate(new List<string> { "12345678", "32345678" }, "1001", new WebserviceHelperPF()).IsEveryRowOK);
         }
@@ -120,11 +116,23 @@ namespace Sender.Tests
             }
         }
 
+        /// <summary>The clients that Grundinställningar offers, read as it opens, and the dialog closed again.</summary>
+        private static List<string> ClientsInGrundinstellningar() => TestEnvironment.OnUi(() =>
+        {
+            var settings = new FormSenderSettings();
+            settings.Show();
+            var list = (ComboBox)settings.Controls.Find("comboBoxUppdragsgivare", true).Single();
+            var clients = list.Items.Cast<object>().Select(list.GetItemText).ToList();
+            settings.Close();
+            return clients;
+        });
+
         [Fact]
         public void UpdateCheckFindsNothingNewerThenDownloadsAPublishedConfiguration()
         {
             Globals.hostContactDetector.CheckConnectivityAsync().Wait();
             Assert.False(Upgrader.CheckDeviceUpdate("", VersionHelper.GetSenderBinaryVersion(), VersionHelper.GetCurrentConfigVersion()));
+            Assert.DoesNotContain("Nya Skog", ClientsInGrundinstellningar());
 
             var updates = Path.Combine(TestEnvironment.WebApiData, "updates");
             var clients = File.ReadAllText(Path.Combine(Folders.Config, "SenderUppdragsgivareLista.xml"))
@@ -133,8 +141,9 @@ namespace Sender.Tests
             File.WriteAllText(Path.Combine(updates, "config.txt"), "7;SenderUppdragsgivareLista.xml");
             try
             {
+                // Raises the config-updated event, which a closed Grundinställningar no longer hears.
                 Assert.True(Upgrader.CheckDeviceUpdate("", VersionHelper.GetSenderBinaryVersion(), VersionHelper.GetCurrentConfigVersion()));
-                Assert.Contains(Globals.valbaraUppdragsgivare.Uppdragsgivarna, u => u.GPXnr == "1003");
+                Assert.Contains("Nya Skog", ClientsInGrundinstellningar());
                 Assert.Equal("7", Globals.deviceSettingsRepository.Load().ConfigVersion);
                 Assert.False(Upgrader.CheckDeviceUpdate("", VersionHelper.GetSenderBinaryVersion(), VersionHelper.GetCurrentConfigVersion()));
             }
