@@ -26,7 +26,19 @@ namespace Sender.Tests
     {
         public class DataFolderRemoval : IDisposable
         {
-            public void Dispose() => Directory.Delete(TestEnvironment.DataFolder, true);
+            public void Dispose()
+            {
+                // The main window still runs; a file it writes during the first try goes on the second.
+                try
+                {
+                    Directory.Delete(TestEnvironment.DataFolder, true);
+                }
+                catch (IOException)
+                {
+                    Thread.Sleep(500);
+                    Directory.Delete(TestEnvironment.DataFolder, true);
+                }
+            }
         }
     }
 
