@@ -109,14 +109,18 @@ namespace Sender.Tests
             }
             Assert.True(Connect(Register()));
 
-            var messageId = Send(new DistributeEnvelopeTransmissionCommand(new List<Resource> { Upload("tall.pin", "pin-innehåll"), Upload("gran.apt", "apt-innehåll") }));
-
+            // One command a file, the next after the Historik refresh that the main window posted for
+            // the first: that refresh reloads the list which the next handler writes.
+            var messageId = Send(new DistributeEnvelopeTransmissionCommand(new List<Resource> { Upload("tall.pin", "pin-innehåll") }));
             Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadEvents(_deviceId).Any(e => (string)e["correlationId"] == messageId)));
+            TestEnvironment.OnUi(() => { });
+            var second = Send(new DistributeEnvelopeTransmissionCommand(new List<Resource> { Upload("gran.apt", "apt-innehåll") }));
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.Hub.ReadEvents(_deviceId).Any(e => (string)e["correlationId"] == second)));
+
             Assert.Equal("pin-innehåll", File.ReadAllText(Path.Combine(pinFolder, "tall.pin")));
             Assert.Equal("apt-innehåll", File.ReadAllText(Path.Combine(Folders.Download, "gran.apt")));
-            var names = Enumerable.Range(0, StatusManager.FilesReceiveCompleted.Count).Select(i => StatusManager.FilesReceiveCompleted.ItemAt(i).Filename).ToList();
-            Assert.Contains("tall.pin", names);
-            Assert.Contains("gran.apt", names);
+            List<string> Received() => Enumerable.Range(0, StatusManager.FilesReceiveCompleted.Count).Select(i => StatusManager.FilesReceiveCompleted.ItemAt(i).Filename).ToList();
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.OnUi(Received).Contains("tall.pin") && TestEnvironment.OnUi(Received).Contains("gran.apt")));
             var feedback = TestEnvironment.Hub.ReadEvents(_deviceId).Single(e => (string)e["correlationId"] == messageId);
             Assert.Equal("TransmissionFeedback", (string)feedback["properties"]["messageType"]);
             Assert.Contains(messageId, (string)feedback["body"]);
@@ -132,7 +136,7 @@ namespace Sender.Tests
 
             // The main window lists the new error message as unopened.
             var errorFile = SetFileFailedExtensions.ComposeErrorFileName("20261214-avverkning.pri");
-            Assert.True(TestEnvironment.WaitFor(() => Enumerable.Range(0, StatusManager.FilesUnopenedErrorMessages.Count).Any(i => StatusManager.FilesUnopenedErrorMessages.ItemAt(i).Filename == errorFile)));
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.OnUi(() => Enumerable.Range(0, StatusManager.FilesUnopenedErrorMessages.Count).Any(i => StatusManager.FilesUnopenedErrorMessages.ItemAt(i).Filename == errorFile))));
             Assert.True(File.Exists(Path.Combine(Folders.InvalidFiles, "avverkning.pri")));
             Assert.False(File.Exists(Path.Combine(Folders.OriginalFiles, "avverkning.pri")));
             var content = new ErrorFileContentRepository().LoadByFullPath(Path.Combine(Folders.ErrorFiles, errorFile));
