@@ -60,7 +60,6 @@ namespace Sender.Tests
         /// <summary>A file arriving in the "Skicka till DALTEDOR" folder, then sent as Skicka sends the checked files.</summary>
         private static void SendThroughTheWatchedFolder(string name, string content)
         {
-            Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
             Drop(Folders.SendToDaltedor, name, content);
             var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), name);
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(ready)));
@@ -251,7 +250,6 @@ namespace Sender.Tests
         [Fact]
         public void TaBortRemovesTheCheckedFileFromSkickaFiler()
         {
-            Globals.stanfordFiltypFileWatcherManager.SetUpFilewatchersForBevakadeFiltyper();
             Drop(Folders.SendToDaltedor, "borttagen.hpr", File.ReadAllText(Example("exempel.hpr")));
             var ready = Path.Combine(Folders.FullFolder(Enums.Filstatus.SendReady), "borttagen.hpr");
             var list = (System.Windows.Forms.ListView)TestEnvironment.MainWindow.Controls.Find("listViewSkickaFiler", true).Single();

@@ -181,14 +181,8 @@ namespace Sender.Tests
             }
         }
 
-        public static string Log()
-        {
-            using (var stream = new FileStream(Path.Combine(Folders.Log, "SenderXC.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (var reader = new StreamReader(stream))
-            {
-                return reader.ReadToEnd();
-            }
-        }
+        /// <summary>SenderXC.log, as Loggar › Systemhändelser reads it.</summary>
+        public static string Log() => FormSenderLogg.ReadLog();
 
         /// <summary>Waits up to the timeout for the condition; returns whether it came true.</summary>
         public static bool WaitFor(Func<bool> condition, int milliseconds = 15000)

@@ -18,7 +18,7 @@ namespace DALTEDOR.Sender.Pres
         /// <summary>
         /// The log stays open for writing while the program runs, so it is read with shared access.
         /// </summary>
-        private static string ReadLog()
+        internal static string ReadLog()
         {
             var path = Path.Combine(Folders.Log, LoggerForSender.LogFileBaseName + ".log");
             if (!File.Exists(path))
