@@ -70,10 +70,10 @@ namespace DALTEDOR.Sender
 
             // Forces TLS 1.2 for outgoing connections before any cloud connection is opened.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            InitializeAndStart();
 
             // Toggle background process priority
             Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.Idle;
+            InitializeAndStart();
         }
 
         protected static void InitializeAndStart()
@@ -109,16 +109,16 @@ namespace DALTEDOR.Sender
                 }
             }
 
-            // The async handler returns at its first await, so the flush may run after
-            // Application.Run has already returned.
-            Application.ApplicationExit += async (sender, args) =>
+            // The handler waits for the client's disposal, so the flush runs before
+            // Application.Run returns.
+            Application.ApplicationExit += (sender, args) =>
             {
                 Globals.IoTCancellationTokenSource.Cancel();
                 Globals.IoTCancellationTokenSource?.Dispose();
 
                 if (Globals.deviceClient != null)
                 {
-                    await Globals.deviceClient.DisposeAsync();
+                    AsyncHelper.RunSync(() => Globals.deviceClient.DisposeAsync().AsTask());
                 }
 
                 Globals.traceLogger.Flush();

@@ -12,7 +12,7 @@
 #define FO_DELETE 3
 #define FOF_ALLOWUNDO 0x40
 
-typedef struct __attribute__((packed))
+typedef struct
 {
     void *hwnd;
     unsigned int wFunc;

@@ -30,5 +30,20 @@ namespace Sender.Tests
             Assert.Equal("sdcgpx123456", TestEnvironment.OnUi(() => form.Controls.Find("textBoxVisatAnvendarnamn", true).Single().Text));
             Assert.NotNull(StatusManager.FilesSendReady.fileSystemWatcher);
         }
+
+        [Fact]
+        public void ALogFileAlreadyPastItsLimitIsRolledAtTheNextWrite()
+        {
+            var folder = Path.Combine(TestEnvironment.DataFolder, "logg-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            // Ten characters, twenty bytes: the limit counts characters, the file's length bytes.
+            File.WriteAllText(Path.Combine(folder, "SenderXC.log"), "åäöåäöåäöå");
+            var listener = new FileLogTraceListener("SenderXC") { LogFolder = folder, LogFileBaseName = "SenderXC", MaxFileSize = 15 };
+            listener.WriteLine("ny rad");
+            listener.Close();
+
+            Assert.Equal("åäöåäöåäöå", File.ReadAllText(Path.Combine(folder, "SenderXC-1.log")));
+            Assert.Equal("ny rad" + System.Environment.NewLine, File.ReadAllText(Path.Combine(folder, "SenderXC.log")));
+        }
     }
 }

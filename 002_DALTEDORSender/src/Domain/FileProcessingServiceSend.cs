@@ -36,9 +36,18 @@ namespace DALTEDOR.Sender.Domain
 			_processFileTimer.Start();
 		}
 
-		private void processFileTimer_Elapsed(object source, ElapsedEventArgs e)
+		private async void processFileTimer_Elapsed(object source, ElapsedEventArgs e)
 		{
-			ProcessNextFile();
+			try
+			{
+				await ProcessNextFile();
+			}
+			catch (Exception ex)
+			{
+				// A failed step is logged and the timer started again, so the pipeline goes on.
+				Globals.traceLogger.Error("Fel vid behandling av filer att skicka: " + ex.Message, ex);
+				_processFileTimer.Start();
+			}
 		}
 
         public async Task ProcessNextFile()

@@ -107,19 +107,20 @@ namespace DALTEDOR.Sender.Domain
             {
                 return _configUpdated;
             }
-            // One-way latch: any assignment, even false, sets it to true. The event fires only on
-            // the first call until the field is reset elsewhere.
+            // Assigning false resets the latch. Assigning true raises the event, once until the
+            // next reset.
             set
             {
                 //_configUpdated == false
                 //set to true if false
                 //and do event
 
-                if(_configUpdated)
+                if(_configUpdated == value)
                 { return; }
 
-                _configUpdated = true;
-                OnConfigUpdatedEvent();
+                _configUpdated = value;
+                if(value)
+                { OnConfigUpdatedEvent(); }
             }
             
         }
@@ -179,8 +180,8 @@ namespace DALTEDOR.Sender.Domain
             filparOchSokvegarHandler.UpdateFilpardata();
             #endregion
 
-            // With no user name configured, the stored connection string is reset. The property
-            // set above still holds the value loaded earlier.
+            // With no user name configured, the stored connection string is reset, and with it the
+            // value in IotHubConnectionString.
             if (string.IsNullOrEmpty(Globals.senderInstellningar.Anvendarnamn))
             {
                 iotHubConnectionStringRepository.Reset();

@@ -115,6 +115,7 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         private double ConvertCoordinateToDecimal(string koordinat)
         {
+            koordinat = koordinat.Trim();
             if (_ext == "pri" || _ext == "prl")
             {
                 if (koordinat.Length > 2)

@@ -263,10 +263,9 @@ namespace DALTEDOR.Sender.Domain
             this.MoveToObjectDefinition(index);
             // Searches from the last of these children that can come before ContractNumber back to
             // the first, and inserts after the first one found, to keep the schema's element
-            // order. With none of them present, the navigator stays on ObjectDefinition and the
-            // insert goes after it, not inside it.
-            if (!this.xpathnavigator.MoveToChild("ForestOwner", this.namnrymd) && !this.xpathnavigator.MoveToChild("LoggingOrganisation", this.namnrymd) && (!this.xpathnavigator.MoveToChild("ObjectArea", this.namnrymd) && !this.xpathnavigator.MoveToChild("LoggingForm", this.namnrymd)) && (!this.MoveToLastChild("ForestCertification", this.namnrymd) && !this.xpathnavigator.MoveToChild("ObjectName", this.namnrymd)))
-                this.xpathnavigator.MoveToChild("ObjectUserID", this.namnrymd);
+            // order. With none of them present, the insert goes after ObjectKey.
+            if (!this.xpathnavigator.MoveToChild("ForestOwner", this.namnrymd) && !this.xpathnavigator.MoveToChild("LoggingOrganisation", this.namnrymd) && (!this.xpathnavigator.MoveToChild("ObjectArea", this.namnrymd) && !this.xpathnavigator.MoveToChild("LoggingForm", this.namnrymd)) && (!this.MoveToLastChild("ForestCertification", this.namnrymd) && !this.xpathnavigator.MoveToChild("ObjectName", this.namnrymd)) && !this.xpathnavigator.MoveToChild("ObjectUserID", this.namnrymd))
+                this.xpathnavigator.MoveToChild("ObjectKey", this.namnrymd);
             this.xpathnavigator.InsertElementAfter(this.xpathnavigator.Prefix, "ContractNumber", this.xpathnavigator.LookupNamespace(this.xpathnavigator.Prefix), vonum);
             this.SaveDocument();
         }
@@ -477,7 +476,8 @@ namespace DALTEDOR.Sender.Domain
         public bool ReplaceOrInsertObjectDefinitionValues(string newVonum, string newObjektid, string newDelobjectid, int index = 0)
         {
             // An empty contract number is ignored. Null objektid or delobjektid leave those fields
-            // as they are, but an empty string overwrites them.
+            // as they are, but an empty string overwrites them. A field that is missing from the
+            // file cannot be replaced, and the method returns false.
             if (!string.IsNullOrEmpty(newVonum))
             {
                 if (this.GetVonum(index) != null)
@@ -485,10 +485,10 @@ namespace DALTEDOR.Sender.Domain
                 else
                     this.InsertVonum(newVonum, index);
             }
-            if (newObjektid != null)
-                this.ReplaceObjektId(newObjektid, index);
-            if (newDelobjectid != null)
-                this.ReplaceDelobjektId(newDelobjectid, index);
+            if (newObjektid != null && !this.ReplaceObjektId(newObjektid, index))
+                return false;
+            if (newDelobjectid != null && !this.ReplaceDelobjektId(newDelobjectid, index))
+                return false;
             this.SaveDocument();
             return true;
         }

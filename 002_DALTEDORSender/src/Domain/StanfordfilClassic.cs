@@ -355,7 +355,7 @@ namespace DALTEDOR.Sender.Domain
             for (int i = startindex; i < fields.Count; i++)
             {
                 // Throws FormatException if a field's variable is not an integer.
-                if (int.Parse(fields[i].Variable) > 35)
+                if (int.Parse(fields[i].Variable) > int.Parse(variable))
                     return i;
             }
             return -1;
@@ -393,9 +393,7 @@ namespace DALTEDOR.Sender.Domain
 
                 if (Maskinnummer != null)
                 {
-                    // The extension is compared as stored, so only a lower-case "ktr" takes this
-                    // branch.
-                    if (Extension == "ktr")
+                    if (Extension.ToLower() == "ktr")
                     {
                         string maskinnummer = Utilities.getMaskinIdForUppdragsgivare();
                         ReplaceEveryMaskinnummer(maskinnummer);
@@ -524,8 +522,8 @@ namespace DALTEDOR.Sender.Domain
 
         /// <summary>
         /// Only non-empty order numbers are written, and they are inserted if missing; object and
-        /// sub-object ids are replaced only when already present, never inserted. Any failure
-        /// returns false without logging.
+        /// sub-object ids are replaced only when already present, never inserted. Any failure is
+        /// logged and returns false.
         /// </summary>
         public override bool Retta(string vonum, string objektid = null, string delobjektid = null, int index = 0)
         {
@@ -556,8 +554,9 @@ namespace DALTEDOR.Sender.Domain
                 Save();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Globals.traceLogger.Error("Kunde ej rätta StanFordFilClassic: " + ex.Message);
                 return false;
             }
         }

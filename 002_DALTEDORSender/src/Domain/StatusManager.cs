@@ -100,8 +100,6 @@ namespace DALTEDOR.Sender.Domain
 			FilesReceiveCurrently.OnCreated += StatusManager_OnCreated;
 			FilesReceiveCurrently.OnDeleted += StatusManager_OnDeleted;
 
-			FilesReceiveCurrently.OnCreated += StatusManager_OnCreated;
-
 
 			FilesSendCompressable.OnCreated += StatusManager_OnCreated;
 			FilesSendCompressable.OnDeleted += StatusManager_OnDeleted;
@@ -186,7 +184,8 @@ namespace DALTEDOR.Sender.Domain
             if (FilesReceiveCurrently.fileSystemWatcher.fileSystemWatcher != null) FilesReceiveCurrently.fileSystemWatcher.fileSystemWatcher.Dispose();
 
             if (FilesSendUnvalidatedObjectDefinitions.fileSystemWatcher.fileSystemWatcher != null) FilesSendUnvalidatedObjectDefinitions.fileSystemWatcher.fileSystemWatcher.Dispose();
-            if (FilesSendUnvalidatedObjectDefinitions.fileSystemWatcher.fileSystemWatcher != null) FilesSendUnvalidatedSlutvalidering.fileSystemWatcher.fileSystemWatcher.Dispose();
+            if (FilesSendUnvalidatedSlutvalidering.fileSystemWatcher.fileSystemWatcher != null) FilesSendUnvalidatedSlutvalidering.fileSystemWatcher.fileSystemWatcher.Dispose();
+            if (FilesReceiveDecompressable.fileSystemWatcher.fileSystemWatcher != null) FilesReceiveDecompressable.fileSystemWatcher.fileSystemWatcher.Dispose();
             if (FilesFelmeddelanden.fileSystemWatcher.fileSystemWatcher != null) FilesFelmeddelanden.fileSystemWatcher.fileSystemWatcher.Dispose();
         }
 

@@ -229,9 +229,9 @@ namespace DALTEDOR.Sender.Domain
                 return "Fältet måste innehålla fem siffror";
             }
 
-            // long.TryParse accepts a sign, so "-1234" parses and is five characters long. "00000"
-            // passes this step but is caught by the zero check below.
-            if(!long.TryParse(text, out val))
+            // Digits only, so a sign such as in "-1234" is refused. "00000" passes this step but is
+            // caught by the zero check below.
+            if(!long.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out val))
             {
                 return "Fältet måste innehålla fem siffror";
             }
@@ -264,7 +264,7 @@ namespace DALTEDOR.Sender.Domain
                 return "Fältet måste innehålla fem siffror";
             }
 
-            if (!long.TryParse(text, out val))
+            if (!long.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out val))
             {
                 return "Fältet måste innehålla fem siffror";
             }

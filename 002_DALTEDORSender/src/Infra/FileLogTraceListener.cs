@@ -87,8 +87,9 @@ namespace DALTEDOR.Sender.Infra
             if (currentFileSize + message.Length > MaxFileSize)
             {
                 // Example: with a limit of 100 and 95 used, a 12-character message writes 5 here,
-                // rolls, then writes the remaining 7 to the new file.
-                var lengthUntilRoll = (int)(MaxFileSize - currentFileSize);
+                // rolls, then writes the remaining 7 to the new file. A file already past the limit
+                // rolls at once.
+                var lengthUntilRoll = (int)Math.Max(MaxFileSize - currentFileSize, 0);
 
                 WriteToCurrentLogFile(message.Substring(0, lengthUntilRoll), false);
 

@@ -28,10 +28,11 @@ namespace DALTEDOR.Sender.Infra
         private const int FOF_NOCONFIRMATION = 0x0010;
 
         /// <summary>
-        /// Layout mirrors the shell's file-operation structure; Pack = 1 and field order must stay
-        /// as they are or the shell reads wrong fields.
+        /// Layout mirrors the shell's file-operation structure; the field order must stay as it is
+        /// or the shell reads wrong fields. Fields keep their natural alignment, as in 64-bit
+        /// processes.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Auto)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct SHFILEOPSTRUCT
         {
             public IntPtr hwnd;
@@ -122,8 +123,8 @@ namespace DALTEDOR.Sender.Infra
 
         /// <summary>
         /// Polls until the file can be opened exclusively or FileMoveLockTrys attempts are used,
-        /// sleeping FileMoveLockDelay between them. With 5 tries, false is returned only after 5
-        /// failed checks; a file unlocked on the last sleep still yields false.
+        /// sleeping FileMoveLockDelay between them. With 5 tries, false is returned only when the
+        /// file is still locked after the fifth sleep.
         /// </summary>
         public static bool WaitForFileToBeUnlocked(FileInfo fileInfo)
         {
@@ -134,7 +135,7 @@ namespace DALTEDOR.Sender.Infra
                 ++numTries;
             }
 
-            if (numTries == Globals.intervalSettings.FileMoveLockTrys)
+            if (numTries == Globals.intervalSettings.FileMoveLockTrys && IsFileLocked(fileInfo))
             {
                 return false;
             }

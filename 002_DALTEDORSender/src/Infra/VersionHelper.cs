@@ -150,7 +150,7 @@ namespace DALTEDOR.Sender.Infra
                     // instead.
                     if (keyName != "v4" && keyName.StartsWith("v"))
                     {
-                        RegistryKey subkey = key.OpenSubKey(keyName);
+                        using RegistryKey subkey = key.OpenSubKey(keyName);
                         string version = (string)subkey.GetValue("Version", "");
                         string sp = subkey.GetValue("SP", "").ToString();
                         if (subkey.GetValue("Install", "").ToString() == "1")
@@ -165,7 +165,7 @@ namespace DALTEDOR.Sender.Infra
                             string[] versionSubkeys = subkey.GetSubKeyNames();
                             foreach (string versionkey in versionSubkeys)
                             {
-                                RegistryKey versionkeyvalue = subkey.OpenSubKey(versionkey);
+                                using RegistryKey versionkeyvalue = subkey.OpenSubKey(versionkey);
                                 version = (string)versionkeyvalue.GetValue("Version", "");
                                 sp = versionkeyvalue.GetValue("SP", "").ToString();
                                 if (versionkeyvalue.GetValue("Install", "").ToString() == "1")

@@ -21,7 +21,7 @@ namespace DALTEDOR.Sender.Pres
         {
             // Show Object definition values
             var result = new AtgardaDialogueResult();
-            var frm = new FormAtgardaFlera(fullPath, objectDefinitionValues);
+            using var frm = new FormAtgardaFlera(fullPath, objectDefinitionValues);
             // Tag starts as "Cancel", so closing the dialog without confirming leaves it marked as
             // cancelled.
             frm.Tag = "Cancel";

@@ -181,10 +181,10 @@ namespace DALTEDOR.Sender.Pres
                     var newValue = new ObjectDefinitionValues
                     {
                         Index = Convert.ToInt32(dgvAtgardaFlera.Rows[i].Cells[kolIndex].Value),
-                        Objektnamn = dgvAtgardaFlera.Rows[i].Cells[kolObjektnamn].Value.ToString(),
-                        ObjektId = dgvAtgardaFlera.Rows[i].Cells[kolObjektId].Value.ToString(),
-                        DelobjektId = dgvAtgardaFlera.Rows[i].Cells[kolDelobjektId].Value.ToString(),
-                        Vonum = dgvAtgardaFlera.Rows[i].Cells[kolVonum].Value.ToString(),
+                        Objektnamn = dgvAtgardaFlera.Rows[i].Cells[kolObjektnamn].Value?.ToString(),
+                        ObjektId = dgvAtgardaFlera.Rows[i].Cells[kolObjektId].Value?.ToString(),
+                        DelobjektId = dgvAtgardaFlera.Rows[i].Cells[kolDelobjektId].Value?.ToString(),
+                        Vonum = dgvAtgardaFlera.Rows[i].Cells[kolVonum].Value?.ToString(),
                         DelobjektIdElementSaknas = _objectDefinitionValues[i].DelobjektIdElementSaknas
                     };
                     newValues.Add(newValue);
@@ -200,7 +200,7 @@ namespace DALTEDOR.Sender.Pres
             var isValid = true;
             for (int i = 0; i < _objectDefinitionValues.Count; i++)
             {
-                var vonum = dgvAtgardaFlera.Rows[i].Cells[kolVonum]?.Value.ToString() ?? string.Empty;
+                var vonum = dgvAtgardaFlera.Rows[i].Cells[kolVonum]?.Value?.ToString() ?? string.Empty;
 
                 var objektId = dgvAtgardaFlera.Rows[i].Cells[kolObjektId]?.Value?.ToString() ?? string.Empty;
 

@@ -606,7 +606,7 @@ namespace DALTEDOR.Sender.Pres
                 textBoxVisatAnvendarnamnControl.Text = "";
             }, null);
             SetSendControls();
-            setNetworkIcon();
+            _synchronizationContext.Post(state => setNetworkIcon(), null);
             ShowMessage("Uppkoppling nollställd! " + Environment.NewLine + "Verifiera SDCID igen.", NotificationType.Feedback, 9000);
         }
 

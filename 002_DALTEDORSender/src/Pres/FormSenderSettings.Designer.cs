@@ -97,7 +97,7 @@ partial class FormSenderSettings
         this.textBoxAnvendarnamn.Name = "textBoxAnvendarnamn";
         this.textBoxAnvendarnamn.Size = new System.Drawing.Size(106, 20);
         this.textBoxAnvendarnamn.TabIndex = 0;
-        this.textBoxAnvendarnamn.Text = "sdgpx0001";
+        this.textBoxAnvendarnamn.Text = "";
         this.textBoxAnvendarnamn.Leave += new System.EventHandler(this.textBoxAnvendarnamn_Leave);
         this.textBoxAnvendarnamn.Validating += new System.ComponentModel.CancelEventHandler(this.textBoxAnvendarnamn_Validating);
         // 
@@ -142,7 +142,7 @@ partial class FormSenderSettings
         this.textBoxLosenord.PasswordChar = '*';
         this.textBoxLosenord.Size = new System.Drawing.Size(106, 20);
         this.textBoxLosenord.TabIndex = 1;
-        this.textBoxLosenord.Text = "sdgpx001";
+        this.textBoxLosenord.Text = "";
         // 
         // label1
         // 

@@ -16,7 +16,7 @@ namespace DALTEDOR.Sender.Domain.StatusHandling
         public static string ComposeErrorFileName(string fileName)
         {
             string ext = Path.GetExtension(fileName);
-            return fileName.Substring(0, fileName.LastIndexOf(Path.GetExtension(fileName) ?? "")) + "-" + ext + ErrorExtension;
+            return fileName.Substring(0, fileName.Length - ext.Length) + "-" + ext + ErrorExtension;
         }
 
         /// <summary>

@@ -201,9 +201,12 @@ namespace DALTEDOR.Sender.Infra.Messaging
 
                 // Runs outside the lock for every caller that passed the first check.
                 // Desired-property changes then arrive in HandleTwinUpdateNotificationsAsync with
-                // a null user context.
-                await _deviceClient.SetDesiredPropertyUpdateCallbackAsync(HandleTwinUpdateNotificationsAsync, null, cancellationToken);
-                _logger.LogDebug($"The client has subscribed to desired property update notifications.");
+                // a null user context. HTTP has no twin, so nothing is subscribed there.
+                if (_transportType != TransportType.Http1)
+                {
+                    await _deviceClient.SetDesiredPropertyUpdateCallbackAsync(HandleTwinUpdateNotificationsAsync, null, cancellationToken);
+                    _logger.LogDebug($"The client has subscribed to desired property update notifications.");
+                }
             }
         }
 
@@ -223,8 +226,16 @@ namespace DALTEDOR.Sender.Infra.Messaging
                     {
                         _logger.LogDebug($"### The DeviceClient is CONNECTED; all operations will be carried out as normal.");
                         // On every connect or reconnect, compares the hub twin with the local
-                        // versions and reports when they differ.
-                        await OnConnected();
+                        // versions and reports when they differ. A failure is logged; the next
+                        // connect tries again.
+                        try
+                        {
+                            await OnConnected();
+                        }
+                        catch (Exception ex)
+                        {
+                            _logger.LogError(0, ex, "Could not read or report the twin after connecting");
+                        }
                         break;
                     }
 
@@ -279,8 +290,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
                                      * checked nor too tight a loop; rather increase the retry interval incrementally with added jitter.
                                     */
                                     _logger.LogWarning($"### The DeviceClient has been disconnected because the retry policy expired.\nIf you want to perform more operations on the device client, you should dispose (DisposeAsync()) and then open (OpenAsync()) the client.");
-                                    // Cancellation is swallowed; any other exception escapes this
-                                    // async void handler.
+                                    // Cancellation is swallowed; any other failure is logged.
                                     try
                                     {
                                         await InitializeAndSetupClientAsync(_appCancellation.Token);
@@ -288,6 +298,10 @@ namespace DALTEDOR.Sender.Infra.Messaging
                                     catch (OperationCanceledException)
                                     {
                                         // ignore as this only happens when shutting down
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        _logger.LogError(0, ex, "Could not initialize the client again");
                                     }
                                     break;
                                 }
@@ -305,6 +319,10 @@ namespace DALTEDOR.Sender.Infra.Messaging
                                     catch (OperationCanceledException)
                                     {
                                         // ignore as this only happens when shutting down
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        _logger.LogError(0, ex, "Could not initialize the client again");
                                     }
                                     break;
                                 }
@@ -349,12 +367,14 @@ namespace DALTEDOR.Sender.Infra.Messaging
 
         async Task OnC2dMessageReceivedAsync(Message receivedMessage, object userContext)
         {
+            var entered = false;
             try
             {
                 // Waits on the app token. A cancellation at shutdown lands in the generic catch
                 // below and is logged as an error.
                 await _processMessageSemaphore.WaitAsync(_appCancellation.Token)
                                               .ConfigureAwait(false);
+                entered = true;
                 // Completion happens once, before processing. A failed completion is ignored so
                 // the message is still processed.
                 try
@@ -429,7 +449,10 @@ namespace DALTEDOR.Sender.Infra.Messaging
             {
                 // Disposal comes after processing and feedback, which both rely on the message.
                 receivedMessage?.Dispose();
-                _processMessageSemaphore.Release();
+                if (entered)
+                {
+                    _processMessageSemaphore.Release();
+                }
             }
         }
 
@@ -615,7 +638,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
                     else
                     {
                         // FileMode.Open throws if the file is missing, which ends in the catch.
-                        using var fileStreamSource = new FileStream(filePath, FileMode.Open);
+                        using var fileStreamSource = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                         await blockBlob.UploadFromStreamAsync(fileStreamSource, cancellationToken);
                     }
 

@@ -89,10 +89,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
         /// <param name="message">The message to serialize</param>
         public StreamableDeviceMessage Serialize(DeviceMessage message)
         {
-            var jsonSerializer = new JsonSerializer
-            {
-                TypeNameHandling = TypeNameHandling.All
-            };
+            var jsonSerializer = JsonSerializer.Create(Settings);
 
             var body = new MemoryStream();
 
@@ -112,7 +109,8 @@ namespace DALTEDOR.Sender.Infra.Messaging
                 props["rbs2-msg-type"] = $"{message.Body.GetType().FullName}, {message.Body.GetType().Assembly.GetName().Name}";
             }
 
-            return new StreamableDeviceMessage(props, body);
+            // The writer closed the stream; its bytes are handed on in a fresh one, at the start.
+            return new StreamableDeviceMessage(props, new MemoryStream(body.ToArray()));
         }
 
         protected Encoding GetEncoding(string contentType)
@@ -121,7 +119,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
                 .Split(';')
                 .Select(token => token.Split('='))
                 .Where(tokens => tokens.Length == 2)
-                .FirstOrDefault(tokens => tokens[0] == "charset");
+                .FirstOrDefault(tokens => tokens[0].Trim() == "charset");
 
             if (encodingToken == null)
             {
@@ -144,7 +142,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
         {
             var type = GetTypeOrNull(streamable);
 
-            var body = Deserialize(streamable.Body, type);
+            var body = Deserialize(streamable.Body, type, bodyEncoding);
 
             return new DeviceMessage(streamable.Properties.Clone(), body);
         }
@@ -154,16 +152,17 @@ namespace DALTEDOR.Sender.Infra.Messaging
             return streamable.GetTypeOrNull();
         }
 
-        protected object Deserialize(Stream body, Type type)
+        protected object Deserialize(Stream body, Type type, Encoding bodyEncoding)
         {
             try
             {
-                var jsonSerializer = new JsonSerializer
-                {
-                    TypeNameHandling = TypeNameHandling.All
-                };
+                // The type comes from the message's type header; type names inside the body are
+                // not followed.
+                var jsonSerializer = JsonSerializer.Create(Settings);
+                jsonSerializer.TypeNameHandling = TypeNameHandling.None;
 
-                using (var sr = new StreamReader(body))
+                // Left open so the error below can still read the body.
+                using (var sr = new StreamReader(body, bodyEncoding, true, 1024, true))
                 using (JsonReader reader = new JsonTextReader(sr))
                 {
                     return type == null
@@ -179,7 +178,8 @@ namespace DALTEDOR.Sender.Infra.Messaging
                         $"Body length exhaustion [original: {body.Length}), exception: {e.Message}]");
                 }
 
-                throw new FormatException($"Failure deserializing [body: '{body}', exception: {e.Message}]");
+                body.Position = 0;
+                throw new FormatException($"Failure deserializing [body: '{new StreamReader(body, bodyEncoding).ReadToEnd()}', exception: {e.Message}]");
             }
         }
     }

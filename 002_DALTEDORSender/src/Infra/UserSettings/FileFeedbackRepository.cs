@@ -54,7 +54,7 @@ namespace DALTEDOR.Sender.Infra.UserSettings
             // Truncate existing file to "max" entries
             if (loaded.Count > Max)
             {
-                var toRemove = loaded.OrderBy(fileFeedback => fileFeedback.Saved).Take(loaded.Count() - Max).Select(fileFeedback => fileFeedback.Id);
+                var toRemove = loaded.OrderBy(fileFeedback => fileFeedback.Saved).Take(loaded.Count() - Max).Select(fileFeedback => fileFeedback.Id).ToList();
                 loaded.RemoveAll(fileFeedback => toRemove.Contains(fileFeedback.Id));
             }
 
