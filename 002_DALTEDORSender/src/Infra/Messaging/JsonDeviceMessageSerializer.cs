@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
+using Sender.Contracts.Commands;
 
 namespace DALTEDOR.Sender.Infra.Messaging
 {
@@ -141,6 +142,11 @@ namespace DALTEDOR.Sender.Infra.Messaging
         protected DeviceMessage GetMessage(StreamableDeviceMessage streamable, Encoding bodyEncoding)
         {
             var type = GetTypeOrNull(streamable);
+            // Only the hub's message types are built from a message.
+            if (type != null && type.Assembly != typeof(ResetIoTConnectionCommand).Assembly)
+            {
+                throw new FormatException($"Message type not accepted [{type.FullName}]");
+            }
 
             var body = Deserialize(streamable.Body, type, bodyEncoding);
 
