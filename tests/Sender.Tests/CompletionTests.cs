@@ -23,7 +23,7 @@ namespace Sender.Tests
         private static string Copy(string example, string name, Func<string, string> change)
         {
             var path = Path.Combine(TestEnvironment.DataFolder, Guid.NewGuid().ToString("N").Substring(0, 6) + "-" + name);
-            File.WriteAllText(path, change(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "examples", example), Latin1)), Latin1);
+            File.WriteAllText(path, change(File.ReadAllText(SendingTests.Example(example), Latin1)), Latin1);
             return path;
         }
 

@@ -40,7 +40,7 @@ namespace Sender.Tests
             TestEnvironment.Disconnect();
         }
 
-        private static string Example(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "examples", name);
+        internal static string Example(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "examples", name);
 
         private List<CloudBlockBlob> Uploaded() => TestEnvironment.UploadedBlobs(_deviceId);
 
