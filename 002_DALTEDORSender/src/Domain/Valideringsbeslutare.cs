@@ -1,25 +1,4 @@
-using Selnera.Produktion.SenderFrontendApi.Contracts.Models.Models;
-using DotNetty.Transport.Bootstrapping;
-using DotNetty.Transport.Channels;
-using DotNetty.Transport.Channels.Sockets;
-using Microsoft.Extensions.Logging;
-using Microsoft.WindowsAzure.Storage;
-using Microsoft.WindowsAzure.Storage.Blob;
-using Microsoft.WindowsAzure.Storage.Queue;
-using Microsoft.WindowsAzure.Storage.Table;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Polly;
-using Polly.Contrib.WaitAndRetry;
-using DALTEDOR.Sender.Infra;
-using System;
 using System.Linq;
-using System.Management;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Security.Cryptography;
-using System.Windows.Forms;
-using Microsoft.Azure.Devices.Client;
 
 namespace DALTEDOR.Sender.Domain
 {
