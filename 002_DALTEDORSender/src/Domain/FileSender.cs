@@ -54,18 +54,18 @@ namespace DALTEDOR.Sender.Domain
             if (StatusManager.FilesSendCurrently.Files.Count <= 0)
                 return;
             ExtendedFileInfo ext = StatusManager.FilesSendCurrently.ItemAt(0);
-            bool flag;
+            bool uploaded;
             try
             {
                 // Any exception, including cancellation through IoTCancellationTokenSource, is
                 // reported the same way as a rejected upload.
-                flag = await Globals.deviceClient.UploadFileAsync(ext.Name, ext.FullName, Globals.IoTCancellationTokenSource.Token, ext.Standard, false);
+                uploaded = await Globals.deviceClient.UploadFileAsync(ext.Name, ext.FullName, Globals.IoTCancellationTokenSource.Token, ext.Standard, false);
             }
             catch (Exception ex)
             {
-                flag = false;
+                uploaded = false;
             }
-            if (flag)
+            if (uploaded)
             {
                 // The handler is copied to a local first, so a concurrent unsubscribe cannot null
                 // it between the check and the call.

@@ -66,12 +66,11 @@ namespace DALTEDOR.Sender.Domain
         {
             try
             {
-                string str1 = textBetweenTwoTildeCharacters;
                 // With no space in the text, IndexOf returns -1, Substring throws, and the catch
                 // blanks every field.
-                int length = str1.IndexOf(" ");
-                this.variable = str1.Substring(0, length);
-                string str2 = str1.Substring(length + 1);
+                int variableLength = textBetweenTwoTildeCharacters.IndexOf(" ");
+                this.variable = textBetweenTwoTildeCharacters.Substring(0, variableLength);
+                string rest = textBetweenTwoTildeCharacters.Substring(variableLength + 1);
                 // Variables 991, 992 and 993 have no type part, so everything after the first
                 // space is the value.
                 if (this.variableHaveNoType())
@@ -80,24 +79,24 @@ namespace DALTEDOR.Sender.Domain
                 }
                 else
                 {
-                    int num = str2.IndexOf(" ");
-                    this.type = str2.Substring(0, num);
-                    str2 = str2.Substring(num + 1);
+                    int typeLength = rest.IndexOf(" ");
+                    this.type = rest.Substring(0, typeLength);
+                    rest = rest.Substring(typeLength + 1);
                 }
-                if (str2.Length == 0)
+                if (rest.Length == 0)
                 {
                     this.newLineOrEmpty = "";
                     this.value = "";
                 }
-                else if (str2.Substring(0, 1) == "\n")
+                else if (rest.Substring(0, 1) == "\n")
                 {
                     this.newLineOrEmpty = "\n";
-                    this.value = str2.Substring(1);
+                    this.value = rest.Substring(1);
                 }
                 else
                 {
                     this.newLineOrEmpty = "";
-                    this.value = str2.Substring(0);
+                    this.value = rest;
                 }
             }
             catch (Exception ex)

@@ -145,14 +145,13 @@ namespace DALTEDOR.Sender.Domain
         public void SaveDocument()
         {
             // Writes UTF-8 without a byte order mark and overwrites the original file in place.
-            UTF8Encoding utF8Encoding = new UTF8Encoding(false);
-            using (StreamWriter streamWriter = new StreamWriter(this.fi.FullName, false, (Encoding)utF8Encoding))
+            UTF8Encoding utf8Encoding = new UTF8Encoding(false);
+            using (StreamWriter streamWriter = new StreamWriter(this.fi.FullName, false, utf8Encoding))
             {
-                StreamWriter textWriter = streamWriter;
                 XmlWriterSettings settings = new XmlWriterSettings();
-                settings.Encoding = (Encoding)utF8Encoding;
+                settings.Encoding = utf8Encoding;
                 settings.Indent = true;
-                using (XmlWriter w = XmlWriter.Create((TextWriter)textWriter, settings))
+                using (XmlWriter w = XmlWriter.Create(streamWriter, settings))
                 {
                     this.xmldocument.Save(w);
                 }
@@ -220,7 +219,7 @@ namespace DALTEDOR.Sender.Domain
         private Stanfordfil2010.TraversedObject TraverseDelobjekt(int index)
         {
             if (!this.MoveToDelobjektId(index))
-                return new Stanfordfil2010.TraversedObject(false, (string)null);
+                return new Stanfordfil2010.TraversedObject(false, null);
             return new Stanfordfil2010.TraversedObject(true, this.xpathnavigator.Value);
         }
 
@@ -230,16 +229,16 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         public override bool RettaObjectDefinitionValues(List<ObjectDefinitionValues> odv)
         {
-            bool flag = true;
+            bool allCorrected = true;
             for (int index = 0; index < odv.Count; ++index)
             {
                 if (!this.RettaObjectDefinitionValues(odv[index]))
                 {
-                    flag = false;
+                    allCorrected = false;
                     break;
                 }
             }
-            return flag;
+            return allCorrected;
         }
 
         private bool RettaObjectDefinitionValues(ObjectDefinitionValues odv)
@@ -280,15 +279,15 @@ namespace DALTEDOR.Sender.Domain
             if (this.IsHqc && !this.xpathnavigator.MoveToChild("ControlValues", this.namnrymd))
                 return false;
             XPathNodeIterator xpathNodeIterator = this.xpathnavigator.SelectChildren("ObjectDefinition", this.namnrymd);
-            int num = 0;
+            int position = 0;
             // Each step moves the shared navigator, so on success it is left on the matching
             // ObjectDefinition.
-            foreach (XPathNavigator xpathNavigator in xpathNodeIterator)
+            foreach (XPathNavigator objectDefinition in xpathNodeIterator)
             {
-                this.xpathnavigator.MoveTo(xpathNavigator);
-                if (num == index)
+                this.xpathnavigator.MoveTo(objectDefinition);
+                if (position == index)
                     return true;
-                ++num;
+                ++position;
             }
             return false;
         }
@@ -339,20 +338,20 @@ namespace DALTEDOR.Sender.Domain
 
         private string GetStamkoordinatLatitudeInHprFile()
         {
-            string str = (string)null;
+            string latitude = null;
             // Only the first Stem is read. The result is null when either coordinate element is
             // missing.
             if (this.IsHpr && this.MoveToFirstStemInHprFile() && (this.xpathnavigator.MoveToChild("StemCoordinates", this.namnrymd) && this.xpathnavigator.MoveToChild("Latitude", this.namnrymd)))
-                str = this.xpathnavigator.Value;
-            return str;
+                latitude = this.xpathnavigator.Value;
+            return latitude;
         }
 
         private string GetStamkoordinatLongitudeInHprFile()
         {
-            string str = (string)null;
+            string longitude = null;
             if (this.IsHpr && this.MoveToFirstStemInHprFile() && (this.xpathnavigator.MoveToChild("StemCoordinates", this.namnrymd) && this.xpathnavigator.MoveToChild("Longitude", this.namnrymd)))
-                str = this.xpathnavigator.Value;
-            return str;
+                longitude = this.xpathnavigator.Value;
+            return longitude;
         }
 
         private bool MoveToFirstLocationDefinitionInFile()
@@ -376,19 +375,19 @@ namespace DALTEDOR.Sender.Domain
 
         private string GetAvleggskoordinatLatitudeInFprFile()
         {
-            string str = (string)null;
+            string latitude = null;
             // Only the first LocationDefinition is read, and a missing element gives null.
             if (this.IsFpr && this.MoveToFirstLocationDefinitionInFile() && (this.xpathnavigator.MoveToChild("LocationCoordinates", this.namnrymd) && this.xpathnavigator.MoveToChild("Latitude", this.namnrymd)))
-                str = this.xpathnavigator.Value;
-            return str;
+                latitude = this.xpathnavigator.Value;
+            return latitude;
         }
 
         private string GetAvleggskoordinatLongitudeInFprFile()
         {
-            string str = (string)null;
+            string longitude = null;
             if (this.IsFpr && this.MoveToFirstLocationDefinitionInFile() && (this.xpathnavigator.MoveToChild("LocationCoordinates", this.namnrymd) && this.xpathnavigator.MoveToChild("Longitude", this.namnrymd)))
-                str = this.xpathnavigator.Value;
-            return str;
+                longitude = this.xpathnavigator.Value;
+            return longitude;
         }
 
         public override Koordinater GetAvleggskoordinater()
@@ -496,21 +495,21 @@ namespace DALTEDOR.Sender.Domain
         public override string GetVonum(int index = 0)
         {
             if (!this.MoveToVoNum(index))
-                return (string)null;
+                return null;
             return this.xpathnavigator.Value;
         }
 
         public override string GetObjektId(int index = 0)
         {
             if (!this.MoveToObjektId(index))
-                return (string)null;
+                return null;
             return this.xpathnavigator.Value;
         }
 
         public override string GetObjektNamn(int index = 0)
         {
             if (!this.MoveToObjektNamn(index))
-                return (string)null;
+                return null;
             return this.xpathnavigator.Value;
         }
 
@@ -527,7 +526,7 @@ namespace DALTEDOR.Sender.Domain
         internal override Dictionary<int, string> Get2990Extensions()
         {
             if (this.xmldocument == null || this.xmldocument.DocumentElement == null)
-                return (Dictionary<int, string>)null;
+                return null;
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(this.xmldocument.NameTable);
             nsmgr.AddNamespace("x", this.xmldocument.DocumentElement.NamespaceURI);
             XmlNode node = this.xmldocument.DocumentElement.SelectSingleNode("//x:Machine/x:Extension", nsmgr);
@@ -574,25 +573,25 @@ namespace DALTEDOR.Sender.Domain
                 this.xpathnavigator.MoveToNext();
                 this.xpathnavigator.MoveToChild("Machine", this.namnrymd);
                 this.xpathnavigator.MoveToChild("OperatorDefinition", this.namnrymd);
-                bool flag;
+                bool movedToNext;
                 // Skips past all OperatorDefinition elements and an optional Tracking element, so
                 // a new Extension lands right after them.
-                for (flag = this.xpathnavigator.MoveToNext(); this.xpathnavigator.Name == "OperatorDefinition" & flag; flag = this.xpathnavigator.MoveToNext())
+                for (movedToNext = this.xpathnavigator.MoveToNext(); this.xpathnavigator.Name == "OperatorDefinition" & movedToNext; movedToNext = this.xpathnavigator.MoveToNext())
                     ;
                 if (this.xpathnavigator.Name == "Tracking")
-                    flag = this.xpathnavigator.MoveToNext();
+                    movedToNext = this.xpathnavigator.MoveToNext();
                 if (this.xpathnavigator.Name != "Extension")
                 {
                     // When no next sibling exists, the navigator is still on the last element, so
                     // Extension is appended after it.
-                    if (!flag)
+                    if (!movedToNext)
                     {
-                        this.xpathnavigator.InsertElementAfter(this.xpathnavigator.Prefix, "Extension", this.namnrymd, (string)null);
+                        this.xpathnavigator.InsertElementAfter(this.xpathnavigator.Prefix, "Extension", this.namnrymd, null);
                         this.xpathnavigator.MoveToNext();
                     }
                     else
                     {
-                        this.xpathnavigator.InsertElementBefore(this.xpathnavigator.Prefix, "Extension", this.namnrymd, (string)null);
+                        this.xpathnavigator.InsertElementBefore(this.xpathnavigator.Prefix, "Extension", this.namnrymd, null);
                         this.xpathnavigator.MoveToPrevious();
                     }
                 }
@@ -612,8 +611,8 @@ namespace DALTEDOR.Sender.Domain
                         this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t6", this.namnrymd, Globals.senderInstellningar.ValtAggregatA.Namn);
                     if (Globals.senderInstellningar.ValtAggregatB != null)
                         this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t7", this.namnrymd, Globals.senderInstellningar.ValtAggregatB.Namn);
-                    string str = Environment.OSVersion.Version?.ToString() + " (" + Infra.Utilities.GetOperatingSystemText(Environment.OSVersion) + " )";
-                    this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t8", this.namnrymd, str);
+                    string osVersion = Environment.OSVersion.Version?.ToString() + " (" + Infra.Utilities.GetOperatingSystemText(Environment.OSVersion) + " )";
+                    this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t8", this.namnrymd, osVersion);
                     this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t9", this.namnrymd, VersionHelper.GetSenderBinaryVersionDisplayName());
                     this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t10", this.namnrymd, "saknas");
                     this.xpathnavigator.AppendChildElement(this.xpathnavigator.Prefix, "var2990_t11", this.namnrymd, "universell");

@@ -85,19 +85,19 @@ namespace DALTEDOR.Sender.Domain
                 kanValideras = false;
                 return;
             }
-            var tmp = FileContent;
+            var rest = FileContent;
             // Each pass cuts off one field and its trailing '~'; because the content ends with
             // '~', the last pass leaves an empty string and ends the loop. Example: "a~b~" gives
             // fields "a" and "b".
-            while (tmp.Length > 0)
+            while (rest.Length > 0)
             {
-                var indexOfTilde = tmp.IndexOf("~");
+                var indexOfTilde = rest.IndexOf("~");
                 var fileField = new StanfordClassicField();
-                fileField.SetUp(tmp.Substring(0, indexOfTilde));
+                fileField.SetUp(rest.Substring(0, indexOfTilde));
                 fields.Add(fileField);
-                if (tmp.Length > 0)
+                if (rest.Length > 0)
                 {
-                    tmp = tmp.Substring(indexOfTilde + 1);
+                    rest = rest.Substring(indexOfTilde + 1);
                 }
             }
         }
@@ -186,7 +186,7 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         private string GetLatitudOrLongitudInPrifil(string tradkod)
         {
-            string Latitude = null;
+            string coordinate = null;
             if (Extension.ToLower() == "pri")
             {
 
@@ -214,7 +214,7 @@ namespace DALTEDOR.Sender.Domain
                                     var coordinatsArray = fields[i2].Value.Split(' ');
                                     if (coordinatsArray.Count() >= index + 1)
                                     {
-                                        Latitude = coordinatsArray[index];
+                                        coordinate = coordinatsArray[index];
                                     }
                                 }
                             }
@@ -222,7 +222,7 @@ namespace DALTEDOR.Sender.Domain
                     }
                 }
             }
-            return Latitude;
+            return coordinate;
         }
 
         private string GetStamkoordinatLatitudInPriFil()
@@ -294,14 +294,12 @@ namespace DALTEDOR.Sender.Domain
 
         private string GetAvleggskoordinatLatitudeInPrlFil()
         {
-            string result = GetFirstCoordinateInPrlFil("441 3");
-            return result;
+            return GetFirstCoordinateInPrlFil("441 3");
         }
 
         private string GetAvleggskoordinatLongitudeInPrlFil()
         {
-            string result = GetFirstCoordinateInPrlFil("441 4");
-            return result;
+            return GetFirstCoordinateInPrlFil("441 4");
         }
 
         /// <summary>
@@ -310,7 +308,7 @@ namespace DALTEDOR.Sender.Domain
         /// </summary>
         private string GetFirstCoordinateInPrlFil(string variableName)
         {
-            string Latitude = null;
+            string coordinate = null;
             if (Extension.ToLower() == "prl")
             {
                 for (int i = 0; i < fields.Count; i++)
@@ -319,13 +317,13 @@ namespace DALTEDOR.Sender.Domain
                     {
                         string[] array = fields[i].Value.Split(' ');
                         if (array.Count() < 0) break;
-                        Latitude = array[0];
+                        coordinate = array[0];
                         break;
                     }
                 }
             }
 
-            return Latitude;
+            return coordinate;
         }
 
         #region Methods/album with reading from array
@@ -479,7 +477,7 @@ namespace DALTEDOR.Sender.Domain
         {
             var osVersion = Environment.OSVersion.Version?.ToString() + " (" + Infra.Utilities.GetOperatingSystemText(Environment.OSVersion) + " )";
             
-            var result = new List<StanfordClassicField>()
+            return new List<StanfordClassicField>()
             {
                 CreateNewField("2990 1 \n" + (Globals.senderInstellningar?.ValdUppdragsgivare?.GPXnr ?? " ")),
                 CreateNewField("2990 2 \n" + (Globals.senderInstellningar?.Anvendarnamn ?? " ")),
@@ -499,7 +497,6 @@ namespace DALTEDOR.Sender.Domain
                 CreateNewField("2990 16 \n" + Globals.netFrameworkVersions),
                 CreateNewField("2990 17 \n" + Globals.hotfixes)
             };
-            return result;
         }
 
         public override bool RettaObjectDefinitionValues(List<ObjectDefinitionValues> odv)

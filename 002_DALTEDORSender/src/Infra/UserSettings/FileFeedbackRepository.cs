@@ -25,8 +25,7 @@ namespace DALTEDOR.Sender.Infra.UserSettings
         {
             try
             {
-                var res = All();
-                return res;
+                return All();
             }
             catch
             {
@@ -67,8 +66,7 @@ namespace DALTEDOR.Sender.Infra.UserSettings
             {
                 try
                 {
-                    var loaded = LoadFromFile(_Path);
-                    return loaded;
+                    return LoadFromFile(_Path);
                 }
                 catch (Exception e) when
                     (e is FileNotFoundException || e is InvalidOperationException)
