@@ -10,7 +10,6 @@ namespace DALTEDOR.Sender.Domain
         public const int Pagaende = 2;
         public const int Felmeddelanden = 3;
         public const int Feedback = 4;
-        const int _historik = 5;
         public const int Historik = 5;
 
         public const int Historik_Hemta = 100;

@@ -135,18 +135,18 @@ namespace DALTEDOR.Sender.Pres
         /// </summary>
         public void NavigateToTab(int tab)
         {
-            if (tab == 101)
+            if (tab == TabPageInSender.InvalidFiles)
             {
                 //Show invalid files
                 Process.Start("explorer.exe", "\"" + Folders.InvalidFiles + "\"");
             }
-            else if (tab == 100)
+            else if (tab == TabPageInSender.Historik_Hemta)
             {
                 // Checking this radio button unchecks radioButtonVisaSkickadeFiler in the same
                 // group box. Its CheckedChanged handler then switches the history list to fetched
                 // files and refreshes it.
                 radioButtonVisaHemtadeFiler.Checked = true;
-                tabControl1.SelectedIndex = 5; // Show history tab
+                tabControl1.SelectedIndex = TabPageInSender.Historik;
                 WindowState = FormWindowState.Normal;
                 this.BringToFront();
             }

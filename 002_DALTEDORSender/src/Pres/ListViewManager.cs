@@ -1,4 +1,5 @@
 using DALTEDOR.Sender.Domain;
+using DALTEDOR.Sender.Domain.StatusHandling;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -237,9 +238,9 @@ namespace DALTEDOR.Sender.Pres
                 // For ".pferr" files the displayed name drops that suffix and the last "-" part,
                 // keeping the inner extension. Example: "a-1.xml.pferr" becomes "a.xml" before it
                 // is resolved.
-                if (Path.GetExtension(fileItem.Name) == ".pferr")
+                if (Path.GetExtension(fileItem.Name) == SetFileFailedExtensions.ErrorExtension)
                 {
-                    filename = fileItem.Name.Substring(0, fileItem.Name.LastIndexOf(".pferr"));
+                    filename = fileItem.Name.Substring(0, fileItem.Name.LastIndexOf(SetFileFailedExtensions.ErrorExtension));
                     string innerExt = Path.GetExtension(filename);
                     filename = filename.Substring(0, filename.LastIndexOf('-')) + innerExt;
                     filename = Utilities.ResolveOriginalFilename(filename);

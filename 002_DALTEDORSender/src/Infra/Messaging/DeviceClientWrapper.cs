@@ -563,11 +563,11 @@ namespace DALTEDOR.Sender.Infra.Messaging
             feedbackMessage.CorrelationId = iotmessageId;
             feedbackMessage.MessageId = feedbackMessageId;
             feedbackMessage.Properties.Add("messageType", "TransmissionFeedback");
-            feedbackMessage.Properties.Add("rbs2-msg-id", feedbackMessageId);
+            feedbackMessage.Properties.Add(DeviceMessageHeaders.RebusMessageId, feedbackMessageId);
             // Type written as "FullName, AssemblyName", using the assembly's simple name without a
             // version.
-            feedbackMessage.Properties.Add("rbs2-msg-type", $"{distributeEnvelopeTransmissionFeedback.GetType().FullName}, {distributeEnvelopeTransmissionFeedback.GetType().Assembly.GetName().Name}");
-            feedbackMessage.Properties.Add("rbs2-content-type", "application/json;charset=utf-8");
+            feedbackMessage.Properties.Add(DeviceMessageHeaders.RebusMessageType, $"{distributeEnvelopeTransmissionFeedback.GetType().FullName}, {distributeEnvelopeTransmissionFeedback.GetType().Assembly.GetName().Name}");
+            feedbackMessage.Properties.Add(DeviceMessageHeaders.RebusContentType, JsonDeviceMessageSerializer.JsonUtf8ContentType);
 
             await _deviceClient.SendEventAsync(feedbackMessage, cancellationToken);
 

@@ -62,7 +62,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
         /// <param name="streamable">The streamable device message to deserialize</param>
         public DeviceMessage Deserialize(StreamableDeviceMessage streamable)
         {
-            if (!streamable.Properties.TryGetValue("rbs2-content-type", out var contentType))
+            if (!streamable.Properties.TryGetValue(DeviceMessageHeaders.RebusContentType, out var contentType))
             {
                 throw new InvalidOperationException("Content type header [rbs2-content-type] when deserializing not found in device message");
             }
@@ -102,12 +102,12 @@ namespace DALTEDOR.Sender.Infra.Messaging
             }
 
             props = message.Properties.Clone();
-            props["rbs2-msg-id"] = Guid.NewGuid().ToString();
-            props["rbs2-content-type"] = EncodingHeaderValue;
+            props[DeviceMessageHeaders.RebusMessageId] = Guid.NewGuid().ToString();
+            props[DeviceMessageHeaders.RebusContentType] = EncodingHeaderValue;
 
-            if (!props.ContainsKey("rbs2-msg-type"))
+            if (!props.ContainsKey(DeviceMessageHeaders.RebusMessageType))
             {
-                props["rbs2-msg-type"] = $"{message.Body.GetType().FullName}, {message.Body.GetType().Assembly.GetName().Name}";
+                props[DeviceMessageHeaders.RebusMessageType] = $"{message.Body.GetType().FullName}, {message.Body.GetType().Assembly.GetName().Name}";
             }
 
             // The writer closed the stream; its bytes are handed on in a fresh one, at the start.

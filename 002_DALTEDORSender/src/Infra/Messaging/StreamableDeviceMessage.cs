@@ -33,7 +33,7 @@ namespace DALTEDOR.Sender.Infra.Messaging
         /// </summary>
         public static Type GetTypeOrNull(this StreamableDeviceMessage streamable)
         {
-            if (!streamable.Properties.TryGetValue("rbs2-msg-type", out var typeString))
+            if (!streamable.Properties.TryGetValue(DeviceMessageHeaders.RebusMessageType, out var typeString))
             {
                 return null;
             }
