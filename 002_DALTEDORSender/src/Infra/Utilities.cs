@@ -240,8 +240,7 @@ namespace DALTEDOR.Sender.Infra
 
         private static string loadFileContentAsString(string fullPath)
         {
-            string Text = File.ReadAllText(fullPath, System.Text.Encoding.GetEncoding(Properties.Settings.Default.Encoding));
-            return Text;
+            return File.ReadAllText(fullPath, System.Text.Encoding.GetEncoding(Properties.Settings.Default.Encoding));
         }
 
         public static void SaveStringToFile(string fullPath, string s)
