@@ -532,7 +532,7 @@ public partial class FormSenderSettings : Form
 
     private void comboBoxStyrsystem_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if ( (Styrsystem)comboBoxStyrsystemXXX.SelectedItem != null )
+        if ( comboBoxStyrsystemXXX.SelectedItem != null )
         {
             if ( StyrsystemUtanAggregatValt() )
             {
