@@ -52,6 +52,9 @@ namespace Sender.Tests
                 Assert.True(file.Retta("12345678"));
                 Assert.Equal("12345678", file.GetVonum());
                 Assert.False(file.Retta("12345678", "7"));
+                // FormAtgardaFlera hands back "" for the id the file lacks.
+                Assert.True(file.Retta("12345677", "", "1"));
+                Assert.Equal("12345677", file.GetVonum());
             }
         }
 

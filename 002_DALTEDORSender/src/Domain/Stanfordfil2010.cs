@@ -476,7 +476,8 @@ namespace DALTEDOR.Sender.Domain
         {
             // An empty contract number is ignored. Null objektid or delobjektid leave those fields
             // as they are, but an empty string overwrites them. A field that is missing from the
-            // file cannot be replaced, and the method returns false.
+            // file cannot be given a value, and the method returns false; an empty string for it,
+            // as FormAtgardaFlera hands back for it, leaves it missing.
             if (!string.IsNullOrEmpty(newVonum))
             {
                 if (this.GetVonum(index) != null)
@@ -484,9 +485,9 @@ namespace DALTEDOR.Sender.Domain
                 else
                     this.InsertVonum(newVonum, index);
             }
-            if (newObjektid != null && !this.ReplaceObjektId(newObjektid, index))
+            if (newObjektid != null && !this.ReplaceObjektId(newObjektid, index) && newObjektid.Length > 0)
                 return false;
-            if (newDelobjectid != null && !this.ReplaceDelobjektId(newDelobjectid, index))
+            if (newDelobjectid != null && !this.ReplaceDelobjektId(newDelobjectid, index) && newDelobjectid.Length > 0)
                 return false;
             this.SaveDocument();
             return true;
